@@ -1,0 +1,9 @@
+using Core;
+using UnityEngine;
+
+public class ReadPlayerConfigDataAct : IInitializeAct
+{
+    public void Initialize(IEntity entity)
+    {
+    }
+}
