@@ -1,0 +1,1 @@
+int ixdador_placeholder(void){return 0;}
