@@ -114,8 +114,8 @@ public static class Program
     /// </summary>
     public static List<string> ShownTexts()
     {
-        var texts = Object.FindObjectsOfType<Text>().Select(t => PathOf(t.transform) + ": " + t.text);
-        var inputs = Object.FindObjectsOfType<InputField>().Select(f => PathOf(f.transform) + ": " + f.text);
+        var texts = UnityEngine.Object.FindObjectsOfType<Text>().Select(t => PathOf(t.transform) + ": " + t.text);
+        var inputs = UnityEngine.Object.FindObjectsOfType<InputField>().Select(f => PathOf(f.transform) + ": " + f.text);
         return texts.Concat(inputs).OrderBy(s => s, StringComparer.Ordinal).ToList();
     }
 
@@ -134,7 +134,7 @@ public static class Program
 
     static IEnumerable<Transform> ActiveTransforms()
     {
-        return Object.FindObjectsOfType<Transform>().OrderBy(PathOf, StringComparer.Ordinal);
+        return UnityEngine.Object.FindObjectsOfType<Transform>().OrderBy(PathOf, StringComparer.Ordinal);
     }
 
     public static string PathOf(Transform transform)

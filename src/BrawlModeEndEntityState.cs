@@ -1,3 +1,4 @@
+using DataBase;
 using UnityEngine;
 
 public class BrawlModeEndEntityState : StateMachine.EntityState

@@ -26,6 +26,20 @@ namespace ixdador {
 			}
 		}
 
+		private static Dictionary <string, AdReadyChangedCallback> s_adReadyChangedCallbacks = new Dictionary<string, AdReadyChangedCallback>();
+		// Held in a static field, since native code keeps the pointer after the call returns.
+		private static AdsApi_native.CAdReadyChangedCallback s_cAdReadyChangedCallback = s_CAdReadyChangedCallback;
+
+		[MonoPInvokeCallback(typeof(AdsApi_native.CAdReadyChangedCallback))]
+		static void s_CAdReadyChangedCallback (string adPositionName, bool isReady){
+			AdReadyChangedCallback callback;
+			if (s_adReadyChangedCallbacks.TryGetValue(adPositionName, out callback) && callback != null){
+				ThreadUtil.runOnAppMainThread((System.Action)delegate(){
+					callback (isReady);
+				});
+			}
+		}
+
 		[MonoPInvokeCallback(typeof(AdsApi_native.COnAdCloseCallback))]
 		static void s_COnAdCloseCallback (bool isReward, int key){
 			OnAdCloseCallback callback;
@@ -39,6 +53,8 @@ namespace ixdador {
 
 		
 		public static void addAdReadyChangedCallback (string adPositionName, AdReadyChangedCallback callback){
+			s_adReadyChangedCallbacks[adPositionName] = callback;
+			AdsApi_native.ixdador_AdsApi_addAdReadyChangedCallback(adPositionName, s_cAdReadyChangedCallback);
 		}
 		
 		public static void removeAdReadyChangedCallback (string adPositionName){
@@ -58,7 +74,7 @@ namespace ixdador {
 		}
 
 		public static void switchOffAd (){
-			AdsApi_native.ixdador_AdsApi_switchOnAd ();
+			AdsApi_native.ixdador_AdsApi_switchOffAd ();
 		}
 
 		public static void openAd (string adPositionName){

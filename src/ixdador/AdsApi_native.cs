@@ -8,6 +8,9 @@ namespace ixdador
     // *** QSDK支持插屏广告、视频广告、Banner广告、原生横幅广告、定制Banner广告
     internal class AdsApi_native
     {
+        //添加广告ReadyChanged回调
+        [DllImport(Utils.IXDADOR_LIB)]
+        internal static extern void ixdador_AdsApi_addAdReadyChangedCallback(string adPositionName, CAdReadyChangedCallback adReadyChangedCallback);
         //移除广告ReadyChanged回调
         [DllImport(Utils.IXDADOR_LIB)]
         internal static extern void ixdador_AdsApi_removeAdReadyChangedCallback(string adPositionName);
@@ -91,6 +94,7 @@ namespace ixdador
         /// </summary>
         internal delegate void COpenAdResultCallback(bool isSuccess, int key);
         internal delegate void COnAdCloseCallback(bool isReward, int key);
+        internal delegate void CAdReadyChangedCallback(string adPositionName, bool isReady);
     }
 
 }

@@ -320,7 +320,7 @@ namespace ixdador
         /// <returns>true表示可以跳转到游戏市场，false表示不可以跳转到游戏市场.</returns>
         public static bool checkJumpMarket(int jumpType)
         {
-            return GameApi_native.ixdador_GameApi_checkJumpMarket();
+            return GameApi_native.ixdador_GameApi_checkJumpMarket2(jumpType);
         }
         /// <summary>
         /// 跳转到游戏市场

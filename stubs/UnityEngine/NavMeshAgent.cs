@@ -1,0 +1,260 @@
+// Stand-in for UnityEngine.AI.NavMeshAgent (Unity engine): moves straight toward its destination at its speed, no navmesh.
+using System;
+using System.Collections.Generic;
+
+namespace UnityEngine.AI
+{
+    public enum ObstacleAvoidanceType
+    {
+        NoObstacleAvoidance = 0,
+        LowQualityObstacleAvoidance = 1,
+        MedQualityObstacleAvoidance = 2,
+        GoodQualityObstacleAvoidance = 3,
+        HighQualityObstacleAvoidance = 4
+    }
+
+    public enum NavMeshPathStatus
+    {
+        PathComplete = 0,
+        PathPartial = 1,
+        PathInvalid = 2
+    }
+
+    public class NavMeshAgent : Behaviour
+    {
+        private Vector3 m_Destination;
+        private bool m_HasPath;
+        private bool m_IsStopped;
+        private Vector3 m_Velocity;
+
+        public float speed { get; set; } = 3.5f;
+        public float angularSpeed { get; set; } = 120f;
+        public float acceleration { get; set; } = 8f;
+        public float stoppingDistance { get; set; }
+        public bool autoBraking { get; set; } = true;
+        public bool autoRepath { get; set; } = true;
+        public bool updatePosition { get; set; } = true;
+        public bool updateRotation { get; set; } = true;
+        public float radius { get; set; } = 0.5f;
+        public float height { get; set; } = 2f;
+        public float baseOffset { get; set; }
+        public int avoidancePriority { get; set; } = 50;
+        public int areaMask { get; set; } = -1;
+        public ObstacleAvoidanceType obstacleAvoidanceType { get; set; } = ObstacleAvoidanceType.HighQualityObstacleAvoidance;
+
+        public bool isOnNavMesh
+        {
+            get { return isActiveAndEnabled; }
+        }
+
+        public bool pathPending
+        {
+            get { return false; }
+        }
+
+        public bool hasPath
+        {
+            get { return m_HasPath; }
+        }
+
+        public NavMeshPathStatus pathStatus
+        {
+            get { return NavMeshPathStatus.PathComplete; }
+        }
+
+        public bool isStopped
+        {
+            get { return m_IsStopped; }
+            set
+            {
+                RequireOnNavMesh("isStopped");
+                m_IsStopped = value;
+                if (value)
+                {
+                    m_Velocity = Vector3.zero;
+                }
+            }
+        }
+
+        public Vector3 destination
+        {
+            get { return m_HasPath ? m_Destination : transform.position; }
+            set { SetDestination(value); }
+        }
+
+        public Vector3 velocity
+        {
+            get { return m_Velocity; }
+            set { m_Velocity = value; }
+        }
+
+        public Vector3 desiredVelocity
+        {
+            get
+            {
+                if (!m_HasPath || m_IsStopped)
+                {
+                    return Vector3.zero;
+                }
+                Vector3 d = m_Destination - transform.position;
+                return d.sqrMagnitude < 1e-12f ? Vector3.zero : d.normalized * speed;
+            }
+        }
+
+        public Vector3 nextPosition
+        {
+            get { return transform.position; }
+            set { transform.position = value; }
+        }
+
+        public Vector3 steeringTarget
+        {
+            get { return destination; }
+        }
+
+        public float remainingDistance
+        {
+            get { return m_HasPath ? Vector3.Distance(transform.position, m_Destination) : 0f; }
+        }
+
+        // Unity logs an error for these calls on an agent that is disabled or not on a navmesh.
+        private bool RequireOnNavMesh(string what)
+        {
+            if (isActiveAndEnabled)
+            {
+                return true;
+            }
+            Debug.LogError("\"" + what + "\" can only be called on an active agent that has been placed on a NavMesh.");
+            return false;
+        }
+
+        public bool SetDestination(Vector3 target)
+        {
+            if (!RequireOnNavMesh("SetDestination"))
+            {
+                return false;
+            }
+            m_Destination = target;
+            m_HasPath = true;
+            return true;
+        }
+
+        public void ResetPath()
+        {
+            if (!RequireOnNavMesh("ResetPath"))
+            {
+                return;
+            }
+            m_HasPath = false;
+            m_Velocity = Vector3.zero;
+        }
+
+        public bool Warp(Vector3 newPosition)
+        {
+            transform.position = newPosition;
+            m_HasPath = false;
+            m_Velocity = Vector3.zero;
+            return true;
+        }
+
+        public void Move(Vector3 offset)
+        {
+            if (RequireOnNavMesh("Move"))
+            {
+                transform.position += offset;
+            }
+        }
+
+        public void Stop()
+        {
+            isStopped = true;
+        }
+
+        public void Resume()
+        {
+            isStopped = false;
+        }
+
+        internal override void OnEngineDisable()
+        {
+            // A disabled agent loses its path, as Unity's does.
+            m_HasPath = false;
+            m_Velocity = Vector3.zero;
+        }
+
+        internal override void CopyEngineState(Component source, Func<object, object> remap)
+        {
+            NavMeshAgent s = (NavMeshAgent)source;
+            speed = s.speed;
+            angularSpeed = s.angularSpeed;
+            acceleration = s.acceleration;
+            stoppingDistance = s.stoppingDistance;
+            autoBraking = s.autoBraking;
+            autoRepath = s.autoRepath;
+            updatePosition = s.updatePosition;
+            updateRotation = s.updateRotation;
+            radius = s.radius;
+            height = s.height;
+            baseOffset = s.baseOffset;
+            avoidancePriority = s.avoidancePriority;
+            areaMask = s.areaMask;
+            obstacleAvoidanceType = s.obstacleAvoidanceType;
+        }
+
+        private void Step(float dt)
+        {
+            if (!m_HasPath || m_IsStopped || dt <= 0f)
+            {
+                if (!m_HasPath || m_IsStopped)
+                {
+                    m_Velocity = Vector3.zero;
+                }
+                return;
+            }
+            Vector3 pos = transform.position;
+            Vector3 toTarget = m_Destination - pos;
+            float dist = toTarget.magnitude;
+            if (dist <= Math.Max(stoppingDistance, 1e-4f))
+            {
+                m_Velocity = Vector3.zero;
+                return;
+            }
+            float stepLength = speed * dt;
+            float travel = Math.Min(stepLength, dist - stoppingDistance);
+            if (travel < 0f)
+            {
+                travel = 0f;
+            }
+            Vector3 dir = toTarget / dist;
+            m_Velocity = dir * speed;
+            if (updatePosition)
+            {
+                transform.position = pos + dir * travel;
+            }
+            if (travel >= dist - stoppingDistance - 1e-6f)
+            {
+                // Arrived this frame.
+                m_Velocity = Vector3.zero;
+            }
+            if (updateRotation)
+            {
+                Vector3 flat = new Vector3(dir.x, 0f, dir.z);
+                if (flat.sqrMagnitude > 1e-8f)
+                {
+                    transform.rotation = Quaternion.RotateTowards(transform.rotation, Quaternion.LookRotation(flat), angularSpeed * dt);
+                }
+            }
+        }
+
+        internal static void StepAll(float dt)
+        {
+            foreach (NavMeshAgent agent in EngineHost.s_Agents.ToArray())
+            {
+                if (agent.isActiveAndEnabled)
+                {
+                    agent.Step(dt);
+                }
+            }
+        }
+    }
+}
