@@ -1,0 +1,51 @@
+using System;
+using System.IO;
+using System.Reflection;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using Xunit;
+
+// One engine in the process: the tests run one after another.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>
+/// Starts the game as the host does: a fresh engine, the host's scene registration, AppStart loaded,
+/// frames run. The game's static caches are cleared first, as a new process would have them.
+/// </summary>
+public static class GameRun
+{
+    public static string Start(string prefsFolder = null)
+    {
+        EngineHost.Reset();
+        ClearStatics();
+        prefsFolder = prefsFolder ?? NewPrefsFolder();
+        PlayerPrefs.Folder = prefsFolder;
+        Scenes.Register();
+        SceneManager.LoadScene("AppStart");
+        EngineHost.RunFrames(10);
+        return prefsFolder;
+    }
+
+    public static string NewPrefsFolder()
+    {
+        string folder = Path.Combine(Path.GetTempPath(), "sheep-tests", Guid.NewGuid().ToString("N"));
+        Directory.CreateDirectory(folder);
+        return folder;
+    }
+
+    static void ClearStatics()
+    {
+        Clear(typeof(GameKernel), "Instance", "_resourceMgr", "_audioMgr", "_dataCenter", "_resBinData");
+        Clear(typeof(UIManager), "_instance");
+        Clear(typeof(PointPath), "Instance");
+        Clear(typeof(SkinPeopleCreateSystem), "EffectGoPool");
+    }
+
+    static void Clear(Type type, params string[] names)
+    {
+        foreach (string name in names)
+        {
+            type.GetField(name, BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic).SetValue(null, null);
+        }
+    }
+}
