@@ -4,8 +4,8 @@ using UnityEngine;
 namespace StateMachine
 {
     /// <summary>
-    /// A state of an entity's machine. The machine initializes it with its entity and calls
-    /// OnUpdate, OnFixedUpdate and OnLateUpdate while it is current.
+    /// A state of an entity's machine. The machine initializes it with its entity; its Update,
+    /// FixedUpdate and LateUpdate call OnUpdate, OnFixedUpdate and OnLateUpdate while it is current.
     /// </summary>
     [Serializable]
     public abstract class EntityState : State
@@ -20,6 +20,20 @@ namespace StateMachine
             Entity = entity;
             base.Initialize();
         }
+
+        /// <summary>
+        /// Called by the machine's Initialize: initializes the state with the machine's entity.
+        /// </summary>
+        public override void Initialize()
+        {
+            Initialize(((EntityMachine)Machine).Entity);
+        }
+
+        public override void Update() { OnUpdate(); }
+
+        public override void FixedUpdate() { OnFixedUpdate(); }
+
+        public override void LateUpdate() { OnLateUpdate(); }
 
         public virtual void OnUpdate() { }
 
