@@ -170,6 +170,8 @@ public sealed class GameKernel : MonoBehaviour
     /// </summary>
     public static void Create()
     {
+        // The SDK's main-thread dispatcher and crash reports start with the game, on the main thread.
+        SdkLoader.init();
         // Meant to run once. A second call creates another kernel and replaces Instance.
         Instance = new GameObject(GameKernelGoName).AddComponent<GameKernel>();
         DontDestroyOnLoad(Instance.gameObject);
