@@ -39,6 +39,30 @@ public static class GameRun
         Clear(typeof(UIManager), "_instance");
         Clear(typeof(PointPath), "Instance");
         Clear(typeof(SkinPeopleCreateSystem), "EffectGoPool");
+        // Its helper object went with the last game: false makes SdkLoader.init make a new one.
+        Clear(typeof(ThreadUtil).GetNestedType("MainThreadDispatcher", BindingFlags.NonPublic), "helperCreated");
+    }
+
+    /// <summary>
+    /// Runs action with standard output and error captured into one text, then restores them.
+    /// </summary>
+    public static string Captured(Action action)
+    {
+        TextWriter output = Console.Out;
+        TextWriter error = Console.Error;
+        var captured = new StringWriter();
+        Console.SetOut(captured);
+        Console.SetError(captured);
+        try
+        {
+            action();
+        }
+        finally
+        {
+            Console.SetOut(output);
+            Console.SetError(error);
+        }
+        return captured.ToString();
     }
 
     static void Clear(Type type, params string[] names)
