@@ -86,7 +86,7 @@ public class SkinSetter : MonoBehaviour
 
     public void SetChoose()
     {
-        MessageDispatcher.SendMessage("SkinPeopleCrateSystem_SelectPlayerRole", (float)GetSkinId());
+        MessageDispatcher.SendMessage(this, "SkinPeopleCrateSystem_SelectPlayerRole", GetSkinId(), 0f);
         Tick.SetActive(true);
     }
     public void SetUnchoose()
