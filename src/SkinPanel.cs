@@ -87,6 +87,7 @@ public class SkinSetter : MonoBehaviour
     public void SetChoose()
     {
         MessageDispatcher.SendMessage(this, "SkinPeopleCrateSystem_SelectPlayerRole", GetSkinId(), 0f);
+        GameKernel.GetDataCenter().SaveCurSelectSkin(GetSkinId());
         Tick.SetActive(true);
     }
     public void SetUnchoose()

@@ -31,6 +31,7 @@ public class SkinChoiceTests
         Assert.Equal(Parked, head2001.transform.position);
         Assert.False(head2001.IsEnable || head2001.IsUse);
         Assert.Same(head2007.transform, MonoSingleton<CameraCtrl>.Instance.Anchor);
+        Assert.Equal(2007, GameKernel.GetDataCenter().SkinData.CurSkinId);
 
         Program.Run("click btnClose");
         Assert.Null(Program.Find("SkinPanel(Clone)"));
