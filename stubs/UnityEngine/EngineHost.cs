@@ -88,7 +88,8 @@ namespace UnityEngine
 
         public static void RunSeconds(float seconds)
         {
-            RunFrames((int)Math.Ceiling(seconds * 60.0 - 1e-6));
+            // Rounded first, so a float such as 1.2f (1.20000005) gives 72 frames, not 73.
+            RunFrames((int)Math.Ceiling(Math.Round(seconds * 60.0, 3)));
         }
 
         public static void Frame()

@@ -444,6 +444,23 @@ namespace UnityEngine.UI
         {
             velocity = Vector2.zero;
         }
+
+        // As in Unity, content moved (by a drag or by code) raises onValueChanged in the LateUpdate after.
+        [NonSerialized] private Vector2? m_PrevContentPosition;
+
+        private void LateUpdate()
+        {
+            if (m_Content == null)
+            {
+                return;
+            }
+            Vector2 position = m_Content.anchoredPosition;
+            if (m_PrevContentPosition.HasValue && m_PrevContentPosition.Value != position)
+            {
+                m_OnValueChanged.Invoke(m_NormalizedPosition);
+            }
+            m_PrevContentPosition = position;
+        }
     }
 
     public abstract class LayoutGroup : EventSystems.UIBehaviour
