@@ -16,14 +16,20 @@ public static class GameRun
 {
     public static string Start(string prefsFolder = null)
     {
-        EngineHost.Reset();
-        ClearStatics();
+        Fresh();
         prefsFolder = prefsFolder ?? NewPrefsFolder();
         PlayerPrefs.Folder = prefsFolder;
         Scenes.Register();
         SceneManager.LoadScene("AppStart");
         EngineHost.RunFrames(10);
         return prefsFolder;
+    }
+
+    /// <summary>A fresh engine and game statics with no scene, for tests that build their own objects.</summary>
+    public static void Fresh()
+    {
+        EngineHost.Reset();
+        ClearStatics();
     }
 
     public static string NewPrefsFolder()
@@ -39,6 +45,8 @@ public static class GameRun
         Clear(typeof(UIManager), "_instance");
         Clear(typeof(PointPath), "Instance");
         Clear(typeof(SkinPeopleCreateSystem), "EffectGoPool");
+        Clear(typeof(ThreadUtil), "m_runOnMainThreadFunc");
+        Clear(typeof(ThreadUtil).GetNestedType("MainThreadDispatcher", BindingFlags.NonPublic), "helperCreated");
     }
 
     static void Clear(Type type, params string[] names)
