@@ -74,10 +74,11 @@ static class Pieces
 
 public class PiecesSteeringTests
 {
+    public PiecesSteeringTests() { GameRun.Fresh(); }
+
     [Fact]
     public void RadarFindsSheepOnItsLayerForSeparationAndAlignment()
     {
-        GameRun.Fresh();
         var sheep = Entity<People1001Entity>("Sheep", Vector3.zero);
         Entity<People1001Entity>("Neighbour", new Vector3(2f, 0f, 0f), 90f);
         Entity<People1001Entity>("OtherLayer", new Vector3(0f, 0f, 2f)).gameObject.layer = 0;
@@ -96,7 +97,6 @@ public class PiecesSteeringTests
     [Fact]
     public void ArriveRunsAtFullSpeedThenBrakesNearTheTarget()
     {
-        GameRun.Fresh();
         var sheep = Entity<People1001Entity>("Sheep", Vector3.zero);
         var arrive = sheep.gameObject.AddComponent<SteeringForArrive>();
         Join(sheep, arrive);
@@ -111,7 +111,6 @@ public class PiecesSteeringTests
     [Fact]
     public void EvadeLeaderEvadesOnlyNearThePointAheadOfTheHead()
     {
-        GameRun.Fresh();
         var head = Entity<SkinPeople2001Entity>("Head", Vector3.zero);
         head.Velocity = new Vector3(0f, 0f, 5f);
         var sheep = Entity<People1001Entity>("Sheep", new Vector3(0f, 0f, 1.5f));
@@ -131,10 +130,11 @@ public class PiecesSteeringTests
 
 public class PiecesCameraAndRenderTests
 {
+    public PiecesCameraAndRenderTests() { GameRun.Fresh(); }
+
     [Fact]
     public void CameraFollowAndFollowKeepUpWithTheirTarget()
     {
-        GameRun.Fresh();
         var target = new GameObject("Target").transform;
         var cameraFollow = new GameObject("Camera").AddComponent<CameraFollow>();
         var follow = new GameObject("Follower").AddComponent<Follow>();
@@ -149,7 +149,6 @@ public class PiecesCameraAndRenderTests
     [Fact]
     public void CameraMovementCirclesTheOrigin()
     {
-        GameRun.Fresh();
         var camera = new GameObject("Camera");
         camera.transform.position = new Vector3(10f, 5f, 0f);
         camera.AddComponent<CameraMovement>();
@@ -160,7 +159,6 @@ public class PiecesCameraAndRenderTests
     [Fact]
     public void CameraApiTestPointsTheIconAtTheTargetFrontOrBack()
     {
-        GameRun.Fresh();
         MainCamera(Vector3.zero, Vector3.zero);
         var api = new GameObject("CameraApiTest").AddComponent<CameraApiTest>();
         api.testTargetIcon = new GameObject("Icon").AddComponent<RectTransform>();
@@ -182,7 +180,6 @@ public class PiecesCameraAndRenderTests
     [Fact]
     public void ShakeCameraShakesTheMainCameraThenPutsItBack()
     {
-        GameRun.Fresh();
         var ctrl = new GameObject("CameraCtrl").AddComponent<CameraCtrl>();
         Transform camera = MainCamera(Vector3.zero, new Vector3(55f, 0f, 0f));
         camera.SetParent(ctrl.transform, false);
@@ -201,7 +198,6 @@ public class PiecesCameraAndRenderTests
     [Fact]
     public void ShowOtherRenderShowsModelsWhileTouchingThem()
     {
-        GameRun.Fresh();
         var role = new GameObject("Role");
         role.AddComponent<SphereCollider>().isTrigger = true;
         var roleRenderer = role.AddComponent<SkinnedMeshRenderer>();
@@ -230,7 +226,6 @@ public class PiecesCameraAndRenderTests
     [Fact]
     public void DisEnableRenderSwitchesOffOutOfView()
     {
-        GameRun.Fresh();
         MainCamera(Vector3.zero, Vector3.zero);
         var sheep = new GameObject("Sheep");
         var animation = sheep.AddComponent<Animation>();
@@ -250,6 +245,8 @@ public class PiecesCameraAndRenderTests
 
 public class PiecesUiAndEventsTests
 {
+    public PiecesUiAndEventsTests() { GameRun.Fresh(); }
+
     static RectTransform UiObject(string name, Transform parent)
     {
         var rect = new GameObject(name).AddComponent<RectTransform>();
@@ -260,7 +257,6 @@ public class PiecesUiAndEventsTests
     [Fact]
     public void RankListReusesRowsAsItScrollsWithTheRealIndex()
     {
-        GameRun.Fresh();
         var scroll = UiObject("Scroll", null);
         scroll.sizeDelta = new Vector2(200f, 300f);
         var content = UiObject("Content", UiObject("Viewport", scroll));
@@ -293,7 +289,6 @@ public class PiecesUiAndEventsTests
     [Fact]
     public void MonoUpdateEventRaisesItsThreeEvents()
     {
-        GameRun.Fresh();
         int updates = 0, lateUpdates = 0, fixedUpdates = 0;
         MonoUpdateEvent.Instance.UpdateEvent.AddListener(() => updates++);
         MonoUpdateEvent.Instance.LateUpdateEvent.AddListener(() => lateUpdates++);
@@ -305,7 +300,6 @@ public class PiecesUiAndEventsTests
     [Fact]
     public void ActsRunEnabledStepsWhileEnabledAndUnInitializeThem()
     {
-        GameRun.Fresh();
         var sheep = Entity<People1000Entity>("Sheep", Vector3.zero);
         var neighbour = Entity<People1000Entity>("Neighbour", new Vector3(0.5f, 0f, 0f));
         var radar = sheep.gameObject.AddComponent<Radar>();
@@ -338,7 +332,6 @@ public class PiecesUiAndEventsTests
     [Fact]
     public void TriggerActRunsOnFramesItsFilterPasses()
     {
-        GameRun.Fresh();
         var act = new HeldKeyAct();
         Join(new GameControlSystem(), act);
         act.IsEnable = true;
@@ -353,7 +346,6 @@ public class PiecesUiAndEventsTests
     [Fact]
     public void ClickToRotateSendsTheAgentTowardTheHeldMouse()
     {
-        GameRun.Fresh();
         MainCamera(new Vector3(0f, 20f, 0f), new Vector3(90f, 0f, 0f));
         var head = Character<SkinPeople2001Entity>("Head", Vector3.zero);
         Join(head, head.gameObject.AddComponent<ClickToRotateAct>());
@@ -369,7 +361,6 @@ public class PiecesUiAndEventsTests
     [Fact]
     public void WaitForMoveStateHandsTheHeadToTheJoystickOnQ()
     {
-        GameRun.Fresh();
         var head = Character<SkinPeople2001Entity>("Head", Vector3.zero);
         head.gameObject.AddComponent<HeadSheepAssimilation>();
         head.gameObject.AddComponent<CollisionDetectorAct>();
@@ -384,7 +375,6 @@ public class PiecesUiAndEventsTests
     [Fact]
     public void FollowHeadSheepStateFacesTheTargetThenTakesTheHeading()
     {
-        GameRun.Fresh();
         var head = Entity<SkinPeople2001Entity>("Head", Vector3.zero, 90f);
         head.LookQuaternion = head.transform.rotation;
         head.TargetGo = new GameObject("Target");
@@ -421,7 +411,6 @@ public class PiecesUiAndEventsTests
     [Fact]
     public void MainSceneStateDeprecatedLoadsItsSceneOnly()
     {
-        GameRun.Fresh();
         var logs = new List<string>();
         Application.LogCallback collect = (message, stack, type) => logs.Add(message);
         Application.logMessageReceived += collect;
@@ -438,7 +427,6 @@ public class PiecesUiAndEventsTests
     [Fact]
     public void ThreadUtilRunsOtherThreadsWorkOnTheMainThread()
     {
-        GameRun.Fresh();
         ThreadUtil.init();
         int mainThread = Environment.CurrentManagedThreadId, ranOn = 0;
         var worker = new Thread(() => ThreadUtil.runOnAppMainThread(() => ranOn = Environment.CurrentManagedThreadId));
