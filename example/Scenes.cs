@@ -27,6 +27,7 @@ public static class Scenes
         mainCamera.transform.localPosition = new Vector3(0f, 25f, -18f);
         mainCamera.transform.localRotation = Quaternion.Euler(55f, 0f, 0f);
         mainCamera.AddComponent<Camera>();
+        mainCamera.AddComponent<EZCameraShake.CameraShaker>();
         rig.AddComponent<CameraCtrl>();
 
         var birthPoint = new GameObject("BirthPoint");
