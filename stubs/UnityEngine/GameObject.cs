@@ -73,7 +73,27 @@ namespace UnityEngine
         // Active in the hierarchy and part of a scene (prefab templates never are).
         public bool activeInHierarchy
         {
-            get { return !m_Destroyed && ActiveInOwnHierarchy() && !transform.root.gameObject.m_IsAsset; }
+            get
+            {
+                if (m_Destroyed)
+                {
+                    return false;
+                }
+                // One walk up by reference (no Unity null checks): every active flag on the way, and the root not a prefab template.
+                Transform t = m_Transform;
+                while (true)
+                {
+                    if (!t.m_GameObject.m_ActiveSelf)
+                    {
+                        return false;
+                    }
+                    if (ReferenceEquals(t.m_Parent, null))
+                    {
+                        return !t.m_GameObject.m_IsAsset;
+                    }
+                    t = t.m_Parent;
+                }
+            }
         }
 
         [Obsolete]
