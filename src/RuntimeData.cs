@@ -229,7 +229,10 @@ public class RuntimeData : Singleton<RuntimeData>
 
     public void StopAllFlockEntity()
     {
-        PlayerHeadSheepActorEntity.StopHeadSheepActorEntity();
+        // A taken player's head is already changing to NoneState (DestorySelfState), and a second
+        // change in the same frame would throw before the spawning stops.
+        if (!PlayerHeadSheepActorEntity.IsDie)
+            PlayerHeadSheepActorEntity.StopHeadSheepActorEntity();
         for (int i = 0; i < OtherHeadSheepActorEntities.Count; ++i)
         {
             OtherHeadSheepActorEntities[i].StopHeadSheepActorEntity();
