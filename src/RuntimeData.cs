@@ -229,10 +229,7 @@ public class RuntimeData : Singleton<RuntimeData>
 
     public void StopAllFlockEntity()
     {
-        // A taken player's head is already changing to NoneState (DestorySelfState), and a second
-        // change in the same frame would throw before the spawning stops.
-        if (!PlayerHeadSheepActorEntity.IsDie)
-            PlayerHeadSheepActorEntity.StopHeadSheepActorEntity();
+        PlayerHeadSheepActorEntity.StopHeadSheepActorEntity();
         for (int i = 0; i < OtherHeadSheepActorEntities.Count; ++i)
         {
             OtherHeadSheepActorEntities[i].StopHeadSheepActorEntity();
