@@ -86,7 +86,8 @@ public class SkinSetter : MonoBehaviour
 
     public void SetChoose()
     {
-        MessageDispatcher.SendMessage("SkinPeopleCrateSystem_SelectPlayerRole", (float)GetSkinId());
+        MessageDispatcher.SendMessage(this, "SkinPeopleCrateSystem_SelectPlayerRole", GetSkinId(), 0f);
+        GameKernel.GetDataCenter().SaveCurSelectSkin(GetSkinId());
         Tick.SetActive(true);
     }
     public void SetUnchoose()
