@@ -43,24 +43,9 @@ namespace ixdador
             reportException(CATEGORY_CSHARP, exceptionType, message, stackTrace);
         }
 
-        public static void printLog(int priority, string text)
-        {
-            CrashApi_native.ixdador_CrashApi_printLog(priority, text);
-        }
-
-        public static void setUserSceneTag(string userSceneTag)
-        {
-            CrashApi_native.ixdador_CrashApi_setUserSceneTag(userSceneTag);
-        }
-
         public static void reportException(int category, string type, string msg, string traceback)
         {
             CrashApi_native.ixdador_CrashApi_reportException(category, type, msg, traceback);
-        }
-
-        public static void reportException(int category, string type, string msg, string traceback, bool quitProgram)
-        {
-            CrashApi_native.ixdador_CrashApi_reportException2(category, type, msg, traceback, quitProgram);
         }
     }
 }
