@@ -27,14 +27,6 @@ public class CollisionDetectorAct : MonoBehaviour, IInitializeAct, IUnInitialize
         }
     }
 
-    private void OnCollisionStay(Collision collision)
-    {
-        if (_ownerSheepActorEntity != null && _ownerSheepActorEntity.OnCollisionStayEvents != null)
-        {
-            _ownerSheepActorEntity.OnCollisionStayEvents(collision);
-        }
-    }
-
     private void OnCollisionExit(Collision collision)
     {
         if (_ownerSheepActorEntity != null && _ownerSheepActorEntity.OnCollisionExitEvents != null)
@@ -48,14 +40,6 @@ public class CollisionDetectorAct : MonoBehaviour, IInitializeAct, IUnInitialize
         if (_ownerSheepActorEntity != null && _ownerSheepActorEntity.OnTriggerEnterEvents != null)
         {
             _ownerSheepActorEntity.OnTriggerEnterEvents(otherCollider);
-        }
-    }
-
-    private void OnTriggerStay(Collider otherCollider)
-    {
-        if (_ownerSheepActorEntity != null && _ownerSheepActorEntity.OnTriggerStayEvents != null)
-        {
-            _ownerSheepActorEntity.OnTriggerStayEvents(otherCollider);
         }
     }
 

@@ -4,8 +4,6 @@
 /// </summary>
 public interface IEntity
 {
-    void Initialize(IEntity entity = null);
-
     void UnInitialize();
 
     void OnUpdate();

@@ -1,7 +1,6 @@
 /// <summary>
-/// 逻辑系统的接口: an entity that runs only while IsEnable is set.
+/// 逻辑系统的接口: a logic system as an entity.
 /// </summary>
 public interface ISystemEntity : IEntity
 {
-    bool IsEnable { get; set; }
 }

@@ -11,10 +11,6 @@ public class ResourceMgr : IInitializeable
         Debug.Log("ResourceMgr initialized.");
     }
 
-    public void UnInitialize()
-    {
-    }
-
     /// <summary>
     /// The prefab of a resource id, by the path that DataConfig_ResConfig gives it. The prefab
     /// itself is returned, not a copy, so it can serve as a pool's source. Null if the id or the

@@ -1,13 +1,9 @@
-using System.Collections.Generic;
-
 /// <summary>
 /// A service that GameKernel sets up once, in order, when it starts.
 /// </summary>
 public interface IInitializeable
 {
     void Initialize();
-
-    void UnInitialize();
 }
 
 /// <summary>
@@ -35,15 +31,9 @@ public interface IFixedUpdateable
 }
 
 /// <summary>
-/// Binds services and finds them again by type.
+/// Binds services.
 /// </summary>
 public interface IServiceLocator
 {
     void BindService<T>(T service) where T : class;
-
-    T GetService<T>() where T : class;
-
-    object GetService(System.Type type);
-
-    IEnumerable<object> AllServices { get; }
 }

@@ -5,9 +5,5 @@ namespace ixdador
     /// </summary>
     public interface IPromoteAppData
     {
-        string getPosition();
-        string getIconUrl();
-        string getIconPath();
-        bool open();
     }
 }
