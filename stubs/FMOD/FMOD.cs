@@ -20,7 +20,6 @@ namespace FMOD
     public struct ATTRIBUTES_3D
     {
         public VECTOR position;
-        public VECTOR velocity;
         public VECTOR forward;
         public VECTOR up;
     }
@@ -30,17 +29,14 @@ namespace FMOD.Studio
 {
     public enum STOP_MODE
     {
-        ALLOWFADEOUT,
-        IMMEDIATE
+        ALLOWFADEOUT
     }
 
     public enum PLAYBACK_STATE
     {
         PLAYING,
         SUSTAINING,
-        STOPPED,
-        STARTING,
-        STOPPING
+        STOPPED
     }
 
     // The state behind an EventInstance handle. A released instance is freed once it is stopped.
@@ -117,12 +113,6 @@ namespace FMOD.Studio
             return FMOD.RESULT.OK;
         }
 
-        public FMOD.RESULT getPaused(out bool paused)
-        {
-            paused = isValid() && State.Paused;
-            return isValid() ? FMOD.RESULT.OK : FMOD.RESULT.ERR_INVALID_HANDLE;
-        }
-
         public FMOD.RESULT getPlaybackState(out PLAYBACK_STATE state)
         {
             state = isValid() && State.Started ? PLAYBACK_STATE.PLAYING : PLAYBACK_STATE.STOPPED;
@@ -155,20 +145,6 @@ namespace FMOD.Studio
     {
         internal string Path;
 
-        public FMOD.RESULT getPath(out string path)
-        {
-            path = Path;
-            return FMOD.RESULT.OK;
-        }
-
-        public FMOD.RESULT getInstanceCount(out int count)
-        {
-            EventInstance[] array;
-            getInstanceList(out array);
-            count = array.Length;
-            return FMOD.RESULT.OK;
-        }
-
         public FMOD.RESULT getInstanceList(out EventInstance[] array)
         {
             List<EventInstance> list = new List<EventInstance>();
@@ -192,12 +168,6 @@ namespace FMOD.Studio
         {
             FmodSystem.BusPaused[Path] = paused;
             FmodSystem.Write(Path + " setPaused " + paused);
-            return FMOD.RESULT.OK;
-        }
-
-        public FMOD.RESULT getPaused(out bool paused)
-        {
-            FmodSystem.BusPaused.TryGetValue(Path, out paused);
             return FMOD.RESULT.OK;
         }
     }

@@ -58,12 +58,5 @@ namespace Umbrace.Unity.PurePool
             }
             return pool;
         }
-
-        public GameObjectPool GetPool(string poolName)
-        {
-            GameObjectPool pool;
-            _pools.TryGetValue(poolName, out pool);
-            return pool;
-        }
     }
 }
