@@ -6,11 +6,7 @@ namespace UnityEngine
 {
     public enum CameraClearFlags
     {
-        Skybox = 1,
-        Color = 2,
-        SolidColor = 2,
-        Depth = 3,
-        Nothing = 4
+        Skybox = 1
     }
 
     public class Camera : Behaviour
@@ -60,23 +56,6 @@ namespace UnityEngine
             }
         }
 
-        public static Camera[] allCameras
-        {
-            get
-            {
-                List<Camera> list = new List<Camera>();
-                foreach (GameObject go in EngineHost.SceneObjects())
-                {
-                    Camera cam = go.GetComponent<Camera>();
-                    if (cam != null && cam.isActiveAndEnabled)
-                    {
-                        list.Add(cam);
-                    }
-                }
-                return list.ToArray();
-            }
-        }
-
         private float HalfHeightAt(float z)
         {
             return orthographic ? orthographicSize : z * (float)Math.Tan(fieldOfView * 0.5f * Mathf.Deg2Rad);
@@ -116,11 +95,6 @@ namespace UnityEngine
         public Vector3 ScreenToViewportPoint(Vector3 position)
         {
             return new Vector3(position.x / pixelWidth, position.y / pixelHeight, position.z);
-        }
-
-        public Vector3 ViewportToScreenPoint(Vector3 position)
-        {
-            return new Vector3(position.x * pixelWidth, position.y * pixelHeight, position.z);
         }
 
         public Ray ViewportPointToRay(Vector3 position)

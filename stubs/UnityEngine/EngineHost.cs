@@ -44,11 +44,6 @@ namespace UnityEngine
             set { s_ResourcesRoot = value; }
         }
 
-        public static string ActiveScene
-        {
-            get { return s_ActiveScene; }
-        }
-
         public static void PressKey(KeyCode key)
         {
             Input.Press(key);
@@ -364,11 +359,6 @@ namespace UnityEngine
         }
 
         // ---- scenes ----
-
-        internal static bool HasScene(string name)
-        {
-            return s_Scenes.ContainsKey(name);
-        }
 
         internal static void RequestLoadScene(string name)
         {

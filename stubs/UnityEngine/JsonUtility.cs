@@ -54,22 +54,6 @@ namespace UnityEngine
             return result;
         }
 
-        public static void FromJsonOverwrite(string json, object objectToOverwrite)
-        {
-            if (string.IsNullOrEmpty(json) || objectToOverwrite == null)
-            {
-                return;
-            }
-            if (objectToOverwrite.GetType().IsValueType)
-            {
-                throw new ArgumentException("FromJsonOverwrite needs a reference type.");
-            }
-            using (JsonDocument doc = JsonDocument.Parse(json))
-            {
-                ReadInto(doc.RootElement, objectToOverwrite);
-            }
-        }
-
         // ---- writing ----
 
         private static void WriteObject(Utf8JsonWriter w, object obj, int depth)

@@ -9,7 +9,6 @@ namespace UnityEngine
     internal static class Lifecycle
     {
         private static readonly Dictionary<(Type, string, int), MethodInfo> s_Methods = new Dictionary<(Type, string, int), MethodInfo>();
-        internal static readonly object NoArg = new object();
 
         // Finds a message method declared anywhere in the script's class chain, private ones included.
         internal static MethodInfo FindMethod(Type type, string name, int argCount)
@@ -40,11 +39,6 @@ namespace UnityEngine
             return found;
         }
 
-        internal static bool HasMethod(MonoBehaviour mb, string name)
-        {
-            return FindMethod(mb.GetType(), name, 0) != null || FindMethod(mb.GetType(), name, 1) != null;
-        }
-
         // Calls a message; exceptions are logged and swallowed, like Unity. Returns whether a receiver existed.
         internal static bool Send(MonoBehaviour mb, string name)
         {
@@ -72,11 +66,6 @@ namespace UnityEngine
                 return true;
             }
             return false;
-        }
-
-        internal static bool SendWithValue(MonoBehaviour mb, string name, object value)
-        {
-            return value == null ? Send(mb, name) || Send(mb, name, null) : Send(mb, name, value);
         }
 
         private static void Invoke(MonoBehaviour mb, MethodInfo m, object[] args)

@@ -20,13 +20,6 @@ namespace UnityEngine
             public bool Repeat;
         }
 
-        public bool useGUILayout { get; set; }
-
-        public static void print(object message)
-        {
-            Debug.Log(message);
-        }
-
         // ---- coroutines ----
 
         public Coroutine StartCoroutine(IEnumerator routine)
@@ -43,56 +36,12 @@ namespace UnityEngine
             return Coroutines.Start(this, routine, null);
         }
 
-        public Coroutine StartCoroutine(string methodName)
-        {
-            return StartCoroutine(methodName, null);
-        }
-
-        public Coroutine StartCoroutine(string methodName, object value)
-        {
-            System.Reflection.MethodInfo m = value == null
-                ? Lifecycle.FindMethod(GetType(), methodName, 0)
-                : Lifecycle.FindMethod(GetType(), methodName, 1);
-            if (m == null)
-            {
-                Debug.LogError("Coroutine '" + methodName + "' couldn't be started!");
-                return null;
-            }
-            IEnumerator routine = (IEnumerator)m.Invoke(this, value == null ? null : new object[] { value });
-            if (m_Destroyed || !m_GameObject.activeInHierarchy)
-            {
-                Debug.LogError("Coroutine couldn't be started because the the game object '" + name + "' is inactive!");
-                return null;
-            }
-            return Coroutines.Start(this, routine, methodName);
-        }
-
-        public void StopCoroutine(IEnumerator routine)
-        {
-            Coroutines.Stop(this, c => c.m_Root == routine);
-        }
-
         public void StopCoroutine(Coroutine routine)
         {
             Coroutines.Stop(this, c => c == routine);
         }
 
-        public void StopCoroutine(string methodName)
-        {
-            Coroutines.Stop(this, c => c.m_MethodName == methodName);
-        }
-
-        public void StopAllCoroutines()
-        {
-            Coroutines.StopAll(this);
-        }
-
         // ---- Invoke (scaled time, at most once a frame) ----
-
-        public void Invoke(string methodName, float time)
-        {
-            AddInvoke(methodName, time, 0f, false);
-        }
 
         public void InvokeRepeating(string methodName, float time, float repeatRate)
         {
@@ -115,24 +64,6 @@ namespace UnityEngine
             {
                 m_Invokes.Clear();
             }
-        }
-
-        public void CancelInvoke(string methodName)
-        {
-            if (m_Invokes != null)
-            {
-                m_Invokes.RemoveAll(e => e.Method == methodName);
-            }
-        }
-
-        public bool IsInvoking()
-        {
-            return m_Invokes != null && m_Invokes.Count > 0;
-        }
-
-        public bool IsInvoking(string methodName)
-        {
-            return m_Invokes != null && m_Invokes.Exists(e => e.Method == methodName);
         }
 
         internal void RunDueInvokes()

@@ -6,18 +6,7 @@ namespace UnityEngine.AI
 {
     public enum ObstacleAvoidanceType
     {
-        NoObstacleAvoidance = 0,
-        LowQualityObstacleAvoidance = 1,
-        MedQualityObstacleAvoidance = 2,
-        GoodQualityObstacleAvoidance = 3,
         HighQualityObstacleAvoidance = 4
-    }
-
-    public enum NavMeshPathStatus
-    {
-        PathComplete = 0,
-        PathPartial = 1,
-        PathInvalid = 2
     }
 
     public class NavMeshAgent : Behaviour
@@ -42,79 +31,10 @@ namespace UnityEngine.AI
         public int areaMask { get; set; } = -1;
         public ObstacleAvoidanceType obstacleAvoidanceType { get; set; } = ObstacleAvoidanceType.HighQualityObstacleAvoidance;
 
-        public bool isOnNavMesh
-        {
-            get { return isActiveAndEnabled; }
-        }
-
-        public bool pathPending
-        {
-            get { return false; }
-        }
-
-        public bool hasPath
-        {
-            get { return m_HasPath; }
-        }
-
-        public NavMeshPathStatus pathStatus
-        {
-            get { return NavMeshPathStatus.PathComplete; }
-        }
-
-        public bool isStopped
-        {
-            get { return m_IsStopped; }
-            set
-            {
-                RequireOnNavMesh("isStopped");
-                m_IsStopped = value;
-                if (value)
-                {
-                    m_Velocity = Vector3.zero;
-                }
-            }
-        }
-
-        public Vector3 destination
-        {
-            get { return m_HasPath ? m_Destination : transform.position; }
-            set { SetDestination(value); }
-        }
-
         public Vector3 velocity
         {
             get { return m_Velocity; }
             set { m_Velocity = value; }
-        }
-
-        public Vector3 desiredVelocity
-        {
-            get
-            {
-                if (!m_HasPath || m_IsStopped)
-                {
-                    return Vector3.zero;
-                }
-                Vector3 d = m_Destination - transform.position;
-                return d.sqrMagnitude < 1e-12f ? Vector3.zero : d.normalized * speed;
-            }
-        }
-
-        public Vector3 nextPosition
-        {
-            get { return transform.position; }
-            set { transform.position = value; }
-        }
-
-        public Vector3 steeringTarget
-        {
-            get { return destination; }
-        }
-
-        public float remainingDistance
-        {
-            get { return m_HasPath ? Vector3.Distance(transform.position, m_Destination) : 0f; }
         }
 
         // Unity logs an error for these calls on an agent that is disabled or not on a navmesh.
@@ -137,42 +57,6 @@ namespace UnityEngine.AI
             m_Destination = target;
             m_HasPath = true;
             return true;
-        }
-
-        public void ResetPath()
-        {
-            if (!RequireOnNavMesh("ResetPath"))
-            {
-                return;
-            }
-            m_HasPath = false;
-            m_Velocity = Vector3.zero;
-        }
-
-        public bool Warp(Vector3 newPosition)
-        {
-            transform.position = newPosition;
-            m_HasPath = false;
-            m_Velocity = Vector3.zero;
-            return true;
-        }
-
-        public void Move(Vector3 offset)
-        {
-            if (RequireOnNavMesh("Move"))
-            {
-                transform.position += offset;
-            }
-        }
-
-        public void Stop()
-        {
-            isStopped = true;
-        }
-
-        public void Resume()
-        {
-            isStopped = false;
         }
 
         internal override void OnEngineDisable()

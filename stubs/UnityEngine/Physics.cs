@@ -65,8 +65,6 @@ namespace UnityEngine
 
     public class Rigidbody : Component
     {
-        public Vector3 velocity { get; set; }
-        public Vector3 angularVelocity { get; set; }
         public float mass { get; set; } = 1f;
         public float drag { get; set; }
         public bool useGravity { get; set; } = true;
@@ -76,22 +74,6 @@ namespace UnityEngine
         {
             get { return transform.position; }
             set { transform.position = value; }
-        }
-
-        public Quaternion rotation
-        {
-            get { return transform.rotation; }
-            set { transform.rotation = value; }
-        }
-
-        public void MovePosition(Vector3 position)
-        {
-            transform.position = position;
-        }
-
-        public void MoveRotation(Quaternion rot)
-        {
-            transform.rotation = rot;
         }
 
         internal override void CopyEngineState(Component source, Func<object, object> remap)
@@ -104,43 +86,13 @@ namespace UnityEngine
         }
     }
 
-    public struct ContactPoint
-    {
-        public Vector3 point { get; internal set; }
-        public Vector3 normal { get; internal set; }
-    }
-
     public class Collision
     {
         internal Collider m_Collider;
 
-        public Collider collider
-        {
-            get { return m_Collider; }
-        }
-
         public GameObject gameObject
         {
             get { return m_Collider == null ? null : m_Collider.gameObject; }
-        }
-
-        public Transform transform
-        {
-            get { return m_Collider == null ? null : m_Collider.transform; }
-        }
-
-        public Rigidbody rigidbody
-        {
-            get { return m_Collider == null ? null : m_Collider.attachedRigidbody; }
-        }
-
-        public Vector3 relativeVelocity { get; internal set; }
-
-        public ContactPoint[] contacts { get; internal set; } = new ContactPoint[0];
-
-        public int contactCount
-        {
-            get { return contacts.Length; }
         }
     }
 
@@ -168,11 +120,6 @@ namespace UnityEngine
                 Rigidbody rb = m_Collider.attachedRigidbody;
                 return rb != null ? rb.transform : m_Collider.transform;
             }
-        }
-
-        public Rigidbody rigidbody
-        {
-            get { return m_Collider == null ? null : m_Collider.attachedRigidbody; }
         }
     }
 
@@ -213,7 +160,6 @@ namespace UnityEngine
     public enum QueryTriggerInteraction
     {
         UseGlobal = 0,
-        Ignore = 1,
         Collide = 2
     }
 
@@ -221,10 +167,8 @@ namespace UnityEngine
     {
         public const int IgnoreRaycastLayer = 1 << 2;
         public const int DefaultRaycastLayers = ~IgnoreRaycastLayer;
-        public const int AllLayers = ~0;
 
         public static bool queriesHitTriggers { get; set; } = true;
-        public static Vector3 gravity { get; set; } = new Vector3(0f, -9.81f, 0f);
 
         private static readonly HashSet<(Collider, Collider)> s_Pairs = new HashSet<(Collider, Collider)>();
 
@@ -360,11 +304,6 @@ namespace UnityEngine
 
         // ---- queries ----
 
-        public static Collider[] OverlapSphere(Vector3 position, float radius)
-        {
-            return OverlapSphere(position, radius, AllLayers, QueryTriggerInteraction.UseGlobal);
-        }
-
         public static Collider[] OverlapSphere(Vector3 position, float radius, int layerMask)
         {
             return OverlapSphere(position, radius, layerMask, QueryTriggerInteraction.UseGlobal);
@@ -390,37 +329,9 @@ namespace UnityEngine
             return result.ToArray();
         }
 
-        public static int OverlapSphereNonAlloc(Vector3 position, float radius, Collider[] results, int layerMask = AllLayers)
-        {
-            Collider[] all = OverlapSphere(position, radius, layerMask);
-            int n = Math.Min(all.Length, results.Length);
-            Array.Copy(all, results, n);
-            return n;
-        }
-
-        public static bool CheckSphere(Vector3 position, float radius, int layerMask = DefaultRaycastLayers)
-        {
-            return OverlapSphere(position, radius, layerMask).Length > 0;
-        }
-
-        public static RaycastHit[] RaycastAll(Vector3 origin, Vector3 direction)
-        {
-            return RaycastAll(origin, direction, float.PositiveInfinity, DefaultRaycastLayers, QueryTriggerInteraction.UseGlobal);
-        }
-
         public static RaycastHit[] RaycastAll(Vector3 origin, Vector3 direction, float maxDistance)
         {
             return RaycastAll(origin, direction, maxDistance, DefaultRaycastLayers, QueryTriggerInteraction.UseGlobal);
-        }
-
-        public static RaycastHit[] RaycastAll(Vector3 origin, Vector3 direction, float maxDistance, int layerMask)
-        {
-            return RaycastAll(origin, direction, maxDistance, layerMask, QueryTriggerInteraction.UseGlobal);
-        }
-
-        public static RaycastHit[] RaycastAll(Ray ray, float maxDistance = float.PositiveInfinity, int layerMask = DefaultRaycastLayers)
-        {
-            return RaycastAll(ray.origin, ray.direction, maxDistance, layerMask, QueryTriggerInteraction.UseGlobal);
         }
 
         // Rays starting inside a sphere do not hit it, as in Unity.
@@ -464,42 +375,6 @@ namespace UnityEngine
             }
             return hits.ToArray();
         }
-
-        public static bool Raycast(Vector3 origin, Vector3 direction, float maxDistance = float.PositiveInfinity, int layerMask = DefaultRaycastLayers)
-        {
-            RaycastHit hit;
-            return Raycast(origin, direction, out hit, maxDistance, layerMask);
-        }
-
-        public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance = float.PositiveInfinity, int layerMask = DefaultRaycastLayers)
-        {
-            hitInfo = default(RaycastHit);
-            RaycastHit[] hits = RaycastAll(origin, direction, maxDistance, layerMask, QueryTriggerInteraction.UseGlobal);
-            if (hits.Length == 0)
-            {
-                return false;
-            }
-            hitInfo = hits[0];
-            foreach (RaycastHit h in hits)
-            {
-                if (h.distance < hitInfo.distance)
-                {
-                    hitInfo = h;
-                }
-            }
-            return true;
-        }
-
-        public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance = float.PositiveInfinity, int layerMask = DefaultRaycastLayers)
-        {
-            return Raycast(ray.origin, ray.direction, out hitInfo, maxDistance, layerMask);
-        }
-
-        public static bool Raycast(Ray ray, float maxDistance = float.PositiveInfinity, int layerMask = DefaultRaycastLayers)
-        {
-            RaycastHit hit;
-            return Raycast(ray.origin, ray.direction, out hit, maxDistance, layerMask);
-        }
     }
 
     [Serializable]
@@ -541,11 +416,6 @@ namespace UnityEngine
         public static int NameToLayer(string layerName)
         {
             return Array.IndexOf(s_Names, layerName);
-        }
-
-        public static string LayerToName(int layer)
-        {
-            return layer >= 0 && layer < 32 ? s_Names[layer] ?? "" : "";
         }
 
         public static int GetMask(params string[] layerNames)

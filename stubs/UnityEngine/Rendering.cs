@@ -15,11 +15,6 @@ namespace UnityEngine
             set { m_Enabled = value; }
         }
 
-        public bool isVisible
-        {
-            get { return m_Enabled && m_GameObject.activeInHierarchy; }
-        }
-
         public Material sharedMaterial
         {
             get { return m_Materials.Length > 0 ? m_Materials[0] : null; }
@@ -39,20 +34,7 @@ namespace UnityEngine
             set { sharedMaterial = value; }
         }
 
-        public Material[] sharedMaterials
-        {
-            get { return (Material[])m_Materials.Clone(); }
-            set { m_Materials = value == null ? new Material[0] : (Material[])value.Clone(); }
-        }
-
-        public Material[] materials
-        {
-            get { return sharedMaterials; }
-            set { sharedMaterials = value; }
-        }
-
         public int sortingOrder { get; set; }
-        public bool receiveShadows { get; set; } = true;
 
         internal override void CopyEngineState(Component source, Func<object, object> remap)
         {
@@ -82,12 +64,6 @@ namespace UnityEngine
     {
         public Mesh mesh { get; set; }
 
-        public Mesh sharedMesh
-        {
-            get { return mesh; }
-            set { mesh = value; }
-        }
-
         internal override void CopyEngineState(Component source, Func<object, object> remap)
         {
             mesh = ((MeshFilter)source).mesh;
@@ -110,41 +86,10 @@ namespace UnityEngine
             s.name = name;
             return s;
         }
-
-        public static int PropertyToID(string name)
-        {
-            return name.GetHashCode();
-        }
-    }
-
-    public class Texture : Object
-    {
-        public virtual int width { get; set; }
-        public virtual int height { get; set; }
-    }
-
-    public class Texture2D : Texture
-    {
-        public Texture2D(int width, int height)
-        {
-            this.width = width;
-            this.height = height;
-        }
     }
 
     public class Sprite : Object
     {
-        public Texture2D texture { get; internal set; }
-        public Rect rect { get; internal set; }
-
-        public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot)
-        {
-            Sprite s = new Sprite();
-            s.texture = texture;
-            s.rect = rect;
-            s.name = texture == null ? "" : texture.name;
-            return s;
-        }
     }
 
     public class Material : Object
@@ -173,50 +118,11 @@ namespace UnityEngine
         }
 
         public Shader shader { get; set; }
-        public int renderQueue { get; set; } = 2000;
-
-        public Color color
-        {
-            get { return GetColor("_Color"); }
-            set { SetColor("_Color", value); }
-        }
-
-        public Texture mainTexture
-        {
-            get { return GetTexture("_MainTex"); }
-            set { SetTexture("_MainTex", value); }
-        }
-
-        public bool HasProperty(string name)
-        {
-            return m_Properties.ContainsKey(name);
-        }
-
-        public void SetColor(string name, Color value) { m_Properties[name] = value; }
-        public Color GetColor(string name) { object v; return m_Properties.TryGetValue(name, out v) && v is Color ? (Color)v : Color.white; }
-        public void SetFloat(string name, float value) { m_Properties[name] = value; }
-        public float GetFloat(string name) { object v; return m_Properties.TryGetValue(name, out v) && v is float ? (float)v : 0f; }
-        public void SetInt(string name, int value) { m_Properties[name] = value; }
-        public int GetInt(string name) { object v; return m_Properties.TryGetValue(name, out v) && v is int ? (int)v : 0; }
-        public void SetTexture(string name, Texture value) { m_Properties[name] = value; }
-        public Texture GetTexture(string name) { object v; return m_Properties.TryGetValue(name, out v) ? v as Texture : null; }
-        public void SetVector(string name, Vector4 value) { m_Properties[name] = value; }
-        public void EnableKeyword(string keyword) { }
-        public void DisableKeyword(string keyword) { }
     }
 
     public static class Gizmos
     {
-        public static Color color { get; set; } = Color.white;
-
         public static void DrawWireSphere(Vector3 center, float radius) { }
-        public static void DrawSphere(Vector3 center, float radius) { }
-        public static void DrawLine(Vector3 from, Vector3 to) { }
-        public static void DrawRay(Vector3 from, Vector3 direction) { }
-        public static void DrawWireCube(Vector3 center, Vector3 size) { }
-        public static void DrawCube(Vector3 center, Vector3 size) { }
         public static void DrawWireMesh(Mesh mesh, Vector3 position, Quaternion rotation, Vector3 scale) { }
-        public static void DrawWireMesh(Mesh mesh, Vector3 position, Quaternion rotation) { }
-        public static void DrawWireMesh(Mesh mesh, Vector3 position) { }
     }
 }

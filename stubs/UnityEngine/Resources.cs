@@ -50,26 +50,6 @@ namespace UnityEngine
         }
     }
 
-    public class ScriptableObject : Object
-    {
-        public static T CreateInstance<T>() where T : ScriptableObject
-        {
-            return (T)CreateInstance(typeof(T));
-        }
-
-        public static ScriptableObject CreateInstance(Type type)
-        {
-            ScriptableObject o = (ScriptableObject)SerializationRules.CreateInstance(type);
-            o.name = "";
-            return o;
-        }
-    }
-
-    public class AudioClip : Object
-    {
-        public float length { get; internal set; }
-    }
-
     public static class Resources
     {
         private static readonly Dictionary<(string, Type), Object> s_Cache = new Dictionary<(string, Type), Object>();
@@ -83,11 +63,6 @@ namespace UnityEngine
         public static T Load<T>(string path) where T : Object
         {
             return (T)Load(path, typeof(T));
-        }
-
-        public static Object Load(string path)
-        {
-            return Load(path, typeof(Object));
         }
 
         // Unity returns the same asset object for repeated loads of a path; null when nothing is there.
@@ -245,43 +220,6 @@ namespace UnityEngine
                 }
             }
             return null;
-        }
-
-        public static T[] LoadAll<T>(string path) where T : Object
-        {
-            List<T> list = new List<T>();
-            string dir = Path.Combine(EngineHost.ResourcesRoot, path);
-            if (!Directory.Exists(dir))
-            {
-                return list.ToArray();
-            }
-            string[] files = Directory.GetFiles(dir);
-            Array.Sort(files, StringComparer.Ordinal);
-            foreach (string f in files)
-            {
-                if (f.EndsWith(".meta", StringComparison.OrdinalIgnoreCase))
-                {
-                    continue;
-                }
-                string rel = (path.TrimEnd('/') + "/" + Path.GetFileNameWithoutExtension(f)).TrimStart('/');
-                T asset = Load<T>(rel);
-                if (asset != null)
-                {
-                    list.Add(asset);
-                }
-            }
-            return list.ToArray();
-        }
-
-        public static AsyncOperation UnloadUnusedAssets()
-        {
-            AsyncOperation op = new AsyncOperation();
-            op.Complete();
-            return op;
-        }
-
-        public static void UnloadAsset(Object assetToUnload)
-        {
         }
     }
 }

@@ -14,55 +14,15 @@ namespace UnityEngine
         internal static bool s_InFixedStep;
         internal static double s_LevelLoadTime;
 
-        public static float time
-        {
-            get { return s_InFixedStep ? (float)s_FixedTime : (float)s_Time; }
-        }
-
-        public static double timeAsDouble
-        {
-            get { return s_InFixedStep ? s_FixedTime : s_Time; }
-        }
-
         public static float deltaTime
         {
             get { return s_InFixedStep ? s_FixedDeltaTime : s_DeltaTime; }
-        }
-
-        public static float unscaledTime
-        {
-            get { return (float)s_UnscaledTime; }
-        }
-
-        public static float unscaledDeltaTime
-        {
-            get { return s_UnscaledDeltaTime; }
-        }
-
-        public static float realtimeSinceStartup
-        {
-            get { return (float)s_UnscaledTime; }
-        }
-
-        public static float fixedTime
-        {
-            get { return (float)s_FixedTime; }
-        }
-
-        public static float fixedUnscaledTime
-        {
-            get { return (float)s_FixedTime; }
         }
 
         public static float fixedDeltaTime
         {
             get { return s_FixedDeltaTime; }
             set { s_FixedDeltaTime = value > 0.0001f ? value : 0.0001f; }
-        }
-
-        public static float smoothDeltaTime
-        {
-            get { return s_DeltaTime; }
         }
 
         public static float maximumDeltaTime { get; set; } = 0.3333333f;
@@ -76,16 +36,6 @@ namespace UnityEngine
         public static int frameCount
         {
             get { return s_FrameCount; }
-        }
-
-        public static float timeSinceLevelLoad
-        {
-            get { return (float)(s_Time - s_LevelLoadTime); }
-        }
-
-        public static bool inFixedTimeStep
-        {
-            get { return s_InFixedStep; }
         }
 
         internal static void Reset()
