@@ -88,10 +88,6 @@ namespace UnityEngine
         }
     }
 
-    public class Sprite : Object
-    {
-    }
-
     public class Material : Object
     {
         private readonly Dictionary<string, object> m_Properties = new Dictionary<string, object>();

@@ -11,17 +11,9 @@ namespace UnityEngine.EventSystems
 
 namespace UnityEngine
 {
-    public enum TextAnchor
-    {
-    }
-
     public enum FontStyle
     {
         Normal = 0
-    }
-
-    public class Font : Object
-    {
     }
 }
 
@@ -212,10 +204,6 @@ namespace UnityEngine.UI
 
     public class GridLayoutGroup : LayoutGroup
     {
-        public enum Corner
-        {
-        }
-
         public enum Axis
         {
             Horizontal = 0
@@ -259,8 +247,5 @@ namespace UnityEngine.UI
 
     public class ContentSizeFitter : EventSystems.UIBehaviour
     {
-        public enum FitMode
-        {
-        }
     }
 }
