@@ -20,8 +20,6 @@ namespace FMOD
     public struct ATTRIBUTES_3D
     {
         public VECTOR position;
-        public VECTOR forward;
-        public VECTOR up;
     }
 }
 
@@ -47,8 +45,6 @@ namespace FMOD.Studio
         public bool Paused;
         public bool Released;
         public bool Freed;
-        public FMOD.ATTRIBUTES_3D Attributes;
-        public Transform AttachedTo;
     }
 
     /// <summary>A handle, copied by value like FMOD's; every copy sees the same instance.</summary>
@@ -72,7 +68,6 @@ namespace FMOD.Studio
             {
                 return FMOD.RESULT.ERR_INVALID_HANDLE;
             }
-            State.Attributes = attributes;
             FmodSystem.Write(State.Path + " set3DAttributes (" + attributes.position.x + ", " + attributes.position.y + ", " + attributes.position.z + ")");
             return FMOD.RESULT.OK;
         }

@@ -32,8 +32,6 @@ namespace FMODUnity
                 FmodSystem.Write("AttachInstanceToGameObject (invalid handle)");
                 return;
             }
-            instance.State.AttachedTo = transform;
-            instance.State.Attributes = RuntimeUtils.To3DAttributes(transform.position);
             FmodSystem.Write("AttachInstanceToGameObject " + instance.State.Path + " to " + transform.name);
         }
 
@@ -72,8 +70,6 @@ namespace FMODUnity
         {
             FMOD.ATTRIBUTES_3D attributes = new FMOD.ATTRIBUTES_3D();
             attributes.position = new FMOD.VECTOR { x = position.x, y = position.y, z = position.z };
-            attributes.forward = new FMOD.VECTOR { x = 0f, y = 0f, z = 1f };
-            attributes.up = new FMOD.VECTOR { x = 0f, y = 1f, z = 0f };
             return attributes;
         }
     }

@@ -5,8 +5,6 @@ namespace MessageDispatcherNamespace
     public class Message : IMessage
     {
         public string Type { get; set; }
-        public object Sender { get; set; }
         public object Data { get; set; }
-        public float Delay { get; set; }
     }
 }

@@ -53,7 +53,7 @@ public static class MessageDispatcher
     /// <summary>delay is in seconds of scaled time: 0 delivers now, more delivers in a later frame.</summary>
     public static void SendMessage(object sender, string messageType, object data, float delay = 0f)
     {
-        Message message = new Message { Type = messageType, Sender = sender, Data = data, Delay = delay };
+        Message message = new Message { Type = messageType, Data = data };
         if (delay > 0f)
         {
             Hook();

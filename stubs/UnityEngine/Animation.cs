@@ -1,29 +1,13 @@
 // Stand-in for UnityEngine.Animator and UnityEngine.Animation (Unity engine): keep parameters, triggers and clips, play nothing.
 using System;
-using System.Collections;
 using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    public class RuntimeAnimatorController : Object
-    {
-    }
-
-    public class Avatar : Object
-    {
-    }
-
     public class Animator : Behaviour
     {
         private Dictionary<int, float> m_Floats = new Dictionary<int, float>();
-        private Dictionary<int, int> m_Ints = new Dictionary<int, int>();
-        private Dictionary<int, bool> m_Bools = new Dictionary<int, bool>();
         private HashSet<int> m_Triggers = new HashSet<int>();
-
-        public float speed { get; set; } = 1f;
-        public bool applyRootMotion { get; set; }
-        public RuntimeAnimatorController runtimeAnimatorController { get; set; }
-        public Avatar avatar { get; set; }
 
         public static int StringToHash(string name)
         {
@@ -47,18 +31,8 @@ namespace UnityEngine
         {
             Animator s = (Animator)source;
             m_Floats = new Dictionary<int, float>(s.m_Floats);
-            m_Ints = new Dictionary<int, int>(s.m_Ints);
-            m_Bools = new Dictionary<int, bool>(s.m_Bools);
             m_Triggers = new HashSet<int>(s.m_Triggers);
-            speed = s.speed;
-            applyRootMotion = s.applyRootMotion;
-            runtimeAnimatorController = s.runtimeAnimatorController;
-            avatar = s.avatar;
         }
-    }
-
-    public enum WrapMode
-    {
     }
 
     public enum PlayMode
@@ -68,24 +42,14 @@ namespace UnityEngine
 
     public class AnimationClip : Object
     {
-        public float length { get; set; } = 1f;
-        public WrapMode wrapMode { get; set; }
     }
 
-    public class AnimationState
-    {
-        public string name { get; internal set; }
-        public AnimationClip clip { get; internal set; }
-        public bool enabled { get; set; }
-    }
-
-    public class Animation : Behaviour, IEnumerable
+    public class Animation : Behaviour
     {
         // The clips the component holds; each clip's name is its state name.
         [SerializeField] private AnimationClip[] m_Animations = new AnimationClip[0];
         [SerializeField] private AnimationClip m_Animation;
         [SerializeField] private bool m_PlayAutomatically = true;
-        [NonSerialized] private Dictionary<string, AnimationState> m_States = new Dictionary<string, AnimationState>();
         [NonSerialized] private string m_Playing;
 
         private AnimationClip FindClip(string name)
@@ -100,29 +64,10 @@ namespace UnityEngine
             return null;
         }
 
-        public AnimationState this[string name]
-        {
-            get
-            {
-                AnimationClip c = FindClip(name);
-                if (c == null)
-                {
-                    return null;
-                }
-                AnimationState st;
-                if (!m_States.TryGetValue(name, out st))
-                {
-                    st = new AnimationState { name = name, clip = c };
-                    m_States[name] = st;
-                }
-                return st;
-            }
-        }
-
         public void AddClip(AnimationClip clip, string newName)
         {
             RemoveClip(newName);
-            AnimationClip named = new AnimationClip { name = newName, length = clip.length, wrapMode = clip.wrapMode };
+            AnimationClip named = new AnimationClip { name = newName };
             List<AnimationClip> list = new List<AnimationClip>(m_Animations);
             list.Add(named);
             m_Animations = list.ToArray();
@@ -133,7 +78,6 @@ namespace UnityEngine
             List<AnimationClip> list = new List<AnimationClip>(m_Animations);
             list.RemoveAll(c => c != null && c.name == clipName);
             m_Animations = list.ToArray();
-            m_States.Remove(clipName);
         }
 
         // Unity plays only clips the component holds; an unknown name logs and returns false.
@@ -156,19 +100,6 @@ namespace UnityEngine
         public bool IsPlaying(string name)
         {
             return m_Playing == name && enabled;
-        }
-
-        public IEnumerator GetEnumerator()
-        {
-            List<AnimationState> states = new List<AnimationState>();
-            foreach (AnimationClip c in m_Animations)
-            {
-                if (c != null)
-                {
-                    states.Add(this[c.name]);
-                }
-            }
-            return states.GetEnumerator();
         }
 
         internal override void OnEngineEnable()

@@ -1,6 +1,4 @@
 // Stand-in for UnityEngine.Application, Screen and QualitySettings (Unity engine): fixed values, Quit tells the host.
-using System;
-using System.IO;
 
 namespace UnityEngine
 {

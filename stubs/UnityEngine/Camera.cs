@@ -1,25 +1,14 @@
 // Stand-in for UnityEngine.Camera (Unity engine): Camera.main by tag and a perspective/orthographic projection on a 1080x1920 screen.
 using System;
-using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    public enum CameraClearFlags
-    {
-        Skybox = 1
-    }
-
     public class Camera : Behaviour
     {
         public float fieldOfView { get; set; } = 60f;
         public float nearClipPlane { get; set; } = 0.3f;
-        public float farClipPlane { get; set; } = 1000f;
         public bool orthographic { get; set; }
         public float orthographicSize { get; set; } = 5f;
-        public float depth { get; set; }
-        public int cullingMask { get; set; } = -1;
-        public CameraClearFlags clearFlags { get; set; } = CameraClearFlags.Skybox;
-        public Color backgroundColor { get; set; } = new Color(0.19f, 0.3f, 0.47f, 0f);
 
         public int pixelWidth
         {
@@ -117,13 +106,8 @@ namespace UnityEngine
             Camera s = (Camera)source;
             fieldOfView = s.fieldOfView;
             nearClipPlane = s.nearClipPlane;
-            farClipPlane = s.farClipPlane;
             orthographic = s.orthographic;
             orthographicSize = s.orthographicSize;
-            depth = s.depth;
-            cullingMask = s.cullingMask;
-            clearFlags = s.clearFlags;
-            backgroundColor = s.backgroundColor;
         }
     }
 }

@@ -200,7 +200,6 @@ namespace UnityEngine
             dst.m_Tag = src.m_Tag;
             dst.m_Layer = src.m_Layer;
             dst.m_ActiveSelf = src.m_ActiveSelf;
-            dst.isStatic = src.isStatic;
             map[src] = dst;
             Transform st = src.transform;
             if (st is RectTransform)

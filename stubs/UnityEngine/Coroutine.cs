@@ -12,8 +12,6 @@ namespace UnityEngine
     public sealed class Coroutine : YieldInstruction
     {
         internal MonoBehaviour m_Owner;
-        internal IEnumerator m_Root;
-        internal string m_MethodName;
         internal readonly Stack<IEnumerator> m_Stack = new Stack<IEnumerator>();
         internal bool m_Done;
         // What the coroutine waits for.
@@ -154,8 +152,6 @@ namespace UnityEngine
         {
             Coroutine c = new Coroutine();
             c.m_Owner = owner;
-            c.m_Root = routine;
-            c.m_MethodName = methodName;
             c.m_Stack.Push(routine);
             s_All.Add(c);
             c.Advance();

@@ -98,7 +98,6 @@ namespace UnityEngine
             {
                 Input.BeginFrame();
                 Time.s_FrameCount++;
-                Time.s_UnscaledDeltaTime = FrameTime;
                 Time.s_DeltaTime = Math.Min(FrameTime * Time.s_TimeScale, Time.maximumDeltaTime);
                 Time.s_UnscaledTime += FrameTime;
                 Time.s_Time += Time.s_DeltaTime;
@@ -388,7 +387,6 @@ namespace UnityEngine
             }
             s_PendingDestroy.Clear();
             s_ActiveScene = name;
-            Time.s_LevelLoadTime = Time.s_Time;
             bool wasDeferring = s_DeferActivation;
             s_DeferActivation = true;
             try

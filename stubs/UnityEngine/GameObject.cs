@@ -83,8 +83,6 @@ namespace UnityEngine
             }
         }
 
-        public bool isStatic { get; set; }
-
         // Active flags along the parent chain, ignoring whether this is a prefab template.
         internal bool ActiveInOwnHierarchy()
         {

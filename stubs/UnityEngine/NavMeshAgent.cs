@@ -4,11 +4,6 @@ using System.Collections.Generic;
 
 namespace UnityEngine.AI
 {
-    public enum ObstacleAvoidanceType
-    {
-        HighQualityObstacleAvoidance = 4
-    }
-
     public class NavMeshAgent : Behaviour
     {
         private Vector3 m_Destination;
@@ -20,16 +15,8 @@ namespace UnityEngine.AI
         public float angularSpeed { get; set; } = 120f;
         public float acceleration { get; set; } = 8f;
         public float stoppingDistance { get; set; }
-        public bool autoBraking { get; set; } = true;
-        public bool autoRepath { get; set; } = true;
         public bool updatePosition { get; set; } = true;
         public bool updateRotation { get; set; } = true;
-        public float radius { get; set; } = 0.5f;
-        public float height { get; set; } = 2f;
-        public float baseOffset { get; set; }
-        public int avoidancePriority { get; set; } = 50;
-        public int areaMask { get; set; } = -1;
-        public ObstacleAvoidanceType obstacleAvoidanceType { get; set; } = ObstacleAvoidanceType.HighQualityObstacleAvoidance;
 
         public Vector3 velocity
         {
@@ -73,16 +60,8 @@ namespace UnityEngine.AI
             angularSpeed = s.angularSpeed;
             acceleration = s.acceleration;
             stoppingDistance = s.stoppingDistance;
-            autoBraking = s.autoBraking;
-            autoRepath = s.autoRepath;
             updatePosition = s.updatePosition;
             updateRotation = s.updateRotation;
-            radius = s.radius;
-            height = s.height;
-            baseOffset = s.baseOffset;
-            avoidancePriority = s.avoidancePriority;
-            areaMask = s.areaMask;
-            obstacleAvoidanceType = s.obstacleAvoidanceType;
         }
 
         private void Step(float dt)

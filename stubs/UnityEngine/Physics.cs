@@ -65,25 +65,6 @@ namespace UnityEngine
 
     public class Rigidbody : Component
     {
-        public float mass { get; set; } = 1f;
-        public float drag { get; set; }
-        public bool useGravity { get; set; } = true;
-        public bool isKinematic { get; set; }
-
-        public Vector3 position
-        {
-            get { return transform.position; }
-            set { transform.position = value; }
-        }
-
-        internal override void CopyEngineState(Component source, Func<object, object> remap)
-        {
-            Rigidbody s = (Rigidbody)source;
-            mass = s.mass;
-            drag = s.drag;
-            useGravity = s.useGravity;
-            isKinematic = s.isKinematic;
-        }
     }
 
     public class Collision
@@ -99,10 +80,6 @@ namespace UnityEngine
     public struct RaycastHit
     {
         internal Collider m_Collider;
-
-        public Vector3 point { get; set; }
-        public Vector3 normal { get; set; }
-        public float distance { get; set; }
 
         public Collider collider
         {
@@ -370,8 +347,7 @@ namespace UnityEngine
                 {
                     continue;
                 }
-                Vector3 point = origin + d * t;
-                hits.Add(new RaycastHit { m_Collider = s, point = point, normal = (point - center).normalized, distance = t });
+                hits.Add(new RaycastHit { m_Collider = s });
             }
             return hits.ToArray();
         }

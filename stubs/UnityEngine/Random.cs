@@ -1,5 +1,4 @@
 // Stand-in for UnityEngine.Random (Unity engine): System.Random underneath, seeded by InitState.
-using System;
 
 namespace UnityEngine
 {

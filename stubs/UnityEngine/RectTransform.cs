@@ -11,9 +11,6 @@ namespace UnityEngine
         }
 
         internal Vector2 m_SizeDelta = new Vector2(100f, 100f);
-
-        public Vector2 anchorMin { get; set; } = new Vector2(0.5f, 0.5f);
-        public Vector2 anchorMax { get; set; } = new Vector2(0.5f, 0.5f);
         public Vector2 pivot { get; set; } = new Vector2(0.5f, 0.5f);
 
         // Anchors are taken to sit at the parent's origin, so the anchored position is the local position.
@@ -42,37 +39,18 @@ namespace UnityEngine
                 return;
             }
             m_SizeDelta = s.m_SizeDelta;
-            anchorMin = s.anchorMin;
-            anchorMax = s.anchorMax;
             pivot = s.pivot;
         }
     }
 
-    public enum RenderMode
-    {
-        ScreenSpaceOverlay = 0
-    }
-
     public sealed class Canvas : Behaviour
     {
-        public RenderMode renderMode { get; set; } = RenderMode.ScreenSpaceOverlay;
         public Camera worldCamera { get; set; }
-        public int sortingOrder { get; set; }
-        public bool overrideSorting { get; set; }
-        public float planeDistance { get; set; } = 100f;
-        public float scaleFactor { get; set; } = 1f;
-        public string sortingLayerName { get; set; } = "Default";
 
         internal override void CopyEngineState(Component source, Func<object, object> remap)
         {
             Canvas s = (Canvas)source;
-            renderMode = s.renderMode;
             worldCamera = (Camera)remap(s.worldCamera);
-            sortingOrder = s.sortingOrder;
-            overrideSorting = s.overrideSorting;
-            planeDistance = s.planeDistance;
-            scaleFactor = s.scaleFactor;
-            sortingLayerName = s.sortingLayerName;
         }
     }
 

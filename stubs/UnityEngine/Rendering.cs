@@ -34,14 +34,11 @@ namespace UnityEngine
             set { sharedMaterial = value; }
         }
 
-        public int sortingOrder { get; set; }
-
         internal override void CopyEngineState(Component source, Func<object, object> remap)
         {
             Renderer s = (Renderer)source;
             m_Enabled = s.m_Enabled;
             m_Materials = (Material[])s.m_Materials.Clone();
-            sortingOrder = s.sortingOrder;
         }
     }
 
@@ -51,13 +48,6 @@ namespace UnityEngine
 
     public class SkinnedMeshRenderer : Renderer
     {
-        public Mesh sharedMesh { get; set; }
-
-        internal override void CopyEngineState(Component source, Func<object, object> remap)
-        {
-            base.CopyEngineState(source, remap);
-            sharedMesh = ((SkinnedMeshRenderer)source).sharedMesh;
-        }
     }
 
     public class MeshFilter : Component

@@ -7,12 +7,10 @@ namespace UnityEngine
         internal static double s_UnscaledTime;
         internal static double s_FixedTime;
         internal static float s_DeltaTime;
-        internal static float s_UnscaledDeltaTime;
         internal static float s_TimeScale = 1f;
         internal static float s_FixedDeltaTime = 0.02f;
         internal static int s_FrameCount;
         internal static bool s_InFixedStep;
-        internal static double s_LevelLoadTime;
 
         public static float deltaTime
         {
@@ -44,12 +42,10 @@ namespace UnityEngine
             s_UnscaledTime = 0;
             s_FixedTime = 0;
             s_DeltaTime = 0f;
-            s_UnscaledDeltaTime = 0f;
             s_TimeScale = 1f;
             s_FixedDeltaTime = 0.02f;
             s_FrameCount = 0;
             s_InFixedStep = false;
-            s_LevelLoadTime = 0;
             maximumDeltaTime = 0.3333333f;
         }
     }

@@ -17,26 +17,24 @@ namespace UnityEngine
         {
         }
 
-        public bool hasChanged { get; set; }
-
         // ---- local ----
 
         public Vector3 localPosition
         {
             get { return m_LocalPosition; }
-            set { m_LocalPosition = value; hasChanged = true; }
+            set { m_LocalPosition = value; }
         }
 
         public Quaternion localRotation
         {
             get { return m_LocalRotation; }
-            set { m_LocalRotation = value.Normalized(); hasChanged = true; }
+            set { m_LocalRotation = value.Normalized(); }
         }
 
         public Vector3 localScale
         {
             get { return m_LocalScale; }
-            set { m_LocalScale = value; hasChanged = true; }
+            set { m_LocalScale = value; }
         }
 
         // ---- world ----
@@ -210,7 +208,6 @@ namespace UnityEngine
                 Vector3 ps = newParent == null ? Vector3.one : newParent.lossyScale;
                 m_LocalScale = DivideScale(worldScale, ps);
             }
-            hasChanged = true;
             bool nowActive = go.activeInHierarchy;
             if (!wasActive && nowActive)
             {
