@@ -67,6 +67,11 @@ EXPORT void ixdador_SdkLoader_init(void)
     logLine("SdkLoader.init");
 }
 
+EXPORT void ixdador_SdkLoader_addSearchPath(const char *path)
+{
+    logLine("SdkLoader.addSearchPath %s", s(path));
+}
+
 /* ---------------------------------------------------------------- AdsApi */
 
 #define MAX_READY_CALLBACKS 64
@@ -370,6 +375,12 @@ EXPORT int ixdador_GameApi_isWhShare(void)
     return 0;
 }
 
+EXPORT void ixdador_GameApi_getWhShareIconUrl(char *url, int bufferSize)
+{
+    logLine("GameApi.getWhShareIconUrl -> \"\"");
+    fillBuffer(url, bufferSize, "");
+}
+
 EXPORT void ixdador_GameApi_getWhShareIconPath(char *path, int bufferSize)
 {
     logLine("GameApi.getWhShareIconPath -> \"\"");
@@ -514,9 +525,27 @@ EXPORT void ixdador_AnalyticsApi_event4(const char *eventId, const char *attribu
 
 /* ---------------------------------------------------------------- CrashApi */
 
+EXPORT void ixdador_CrashApi_printLog(int priority, const char *text)
+{
+    logLine("CrashApi.printLog %d %s", priority, s(text));
+}
+
+EXPORT void ixdador_CrashApi_setUserSceneTag(const char *userSceneTag)
+{
+    logLine("CrashApi.setUserSceneTag %s", s(userSceneTag));
+}
+
 EXPORT void ixdador_CrashApi_reportException(int category, const char *type, const char *msg, const char *traceback)
 {
     logLine("CrashApi.reportException %d %s: %s\n%s", category, s(type), s(msg), s(traceback));
+}
+
+/* The stand-in never ends the program, whatever quitProgram says. */
+EXPORT void ixdador_CrashApi_reportException2(int category, const char *type, const char *msg, const char *traceback,
+    int quitProgram)
+{
+    logLine("CrashApi.reportException %d %s: %s (quit %s)\n%s", category, s(type), s(msg),
+        quitProgram ? "asked" : "not asked", s(traceback));
 }
 
 /* ---------------------------------------------------------------- GamePreferences */
