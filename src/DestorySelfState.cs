@@ -62,21 +62,20 @@ public class DestorySelfState : EntityState
                 HeadSheepActorEntity headSheepActorEntity = _sheepActorEntity as HeadSheepActorEntity;
                 headSheepActorEntity.IsDie = true;
                 Singleton<RuntimeData>.Instance.RecordFlockDeath(headSheepActorEntity.SheepName);
-                effect = SkinPeopleCreateSystem.EffectGoPool.Acquire(_sheepActorEntity.GetTrInfo().Pos, Quaternion.identity);
-                flockSheepActorEntity.bornTrInfo = flockSheepActorEntity.GetTrInfo();
+                // A dead head is parked in NoneState instead of being destroyed.
+                _sheepActorEntity.InternalEntityMachine.ChangeState<NoneState>();
                 if (headSheepActorEntity == Singleton<RuntimeData>.Instance.PlayerHeadSheepActorEntity)
                 {
-                    // Losing the player's head ends the mode, whose StopAllFlockEntity parks the
-                    // head in NoneState.
+                    // Losing the player's head ends the mode, while another head is moved to
+                    // 1000,1000,1000 out of play.
                     MessageDispatcher.SendMessage("BrawlModeEntityState_EndGameMode", (float)0);
                 }
                 else
                 {
-                    // Another dead head is parked in NoneState at 1000,1000,1000, out of play,
-                    // instead of being destroyed.
-                    _sheepActorEntity.InternalEntityMachine.ChangeState<NoneState>();
                     _sheepActorEntity.transform.position = new Vector3(1000, 1000, 1000);
                 }
+                effect = SkinPeopleCreateSystem.EffectGoPool.Acquire(_sheepActorEntity.GetTrInfo().Pos, Quaternion.identity);
+                flockSheepActorEntity.bornTrInfo = flockSheepActorEntity.GetTrInfo();
                 break;
             default:
                 break;

@@ -5,31 +5,24 @@ using UnityEngine;
 /// ahead by the time needed to reach it. While IsEnable is false (SteeringEvadeLeader switches
 /// it) or there is no leader, the force is zero.
 /// </summary>
-public class EvadeTargetAct : MonoBehaviour, IInitializeAct, ISteering
+public class EvadeTargetAct : Steering
 {
     private SheepActorEntity _ownerSheepActorEntity;
     private float _maxSpeed;
     private bool _isPlanar;
-    private float _weight;
 
     public bool IsEnable { get; set; }
 
-    public float Weight
+    public override void Initialize(IEntity entity)
     {
-        get { return _weight; }
-        set { _weight = value; }
-    }
-
-    public void Initialize(IEntity entity)
-    {
+        base.Initialize(entity);
         _ownerSheepActorEntity = (SheepActorEntity)entity;
         _maxSpeed = _ownerSheepActorEntity.MaxSpeed;
         _isPlanar = _ownerSheepActorEntity.IsPlanar;
-        _weight = 1;
         IsEnable = false;
     }
 
-    public Vector3 Force()
+    public override Vector3 Force()
     {
         HeadSheepActorEntity leader = _ownerSheepActorEntity.HeadSheepActorEntity;
         if (!IsEnable || leader == null)

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using UnityEngine;
 
 /// <summary>
 /// A pool of plain objects: Get reuses a pushed object or makes one with the factory; Push resets
@@ -23,24 +22,9 @@ public class ObjectPool<T> where T : class
         return _stack.Count > 0 ? _stack.Pop() : _factory();
     }
 
-    /// <summary>
-    /// An object already in the pool is not pushed again, so two Gets never share it.
-    /// </summary>
     public void Push(T element)
     {
-        if (element == null)
-        {
-            return;
-        }
-        if (_stack.Contains(element))
-        {
-            Debug.LogError("ObjectPool: the object is already in the pool.");
-            return;
-        }
-        if (_reset != null)
-        {
-            _reset(element);
-        }
+        _reset(element);
         _stack.Push(element);
     }
 }

@@ -227,12 +227,18 @@ public class RuntimeData : Singleton<RuntimeData>
         MessageDispatcher.SendMessage(this, "Updata_LocalPlayerKillNum", LocalPlayerKillCount, 0f);
     }
 
+    /// <summary>
+    /// A dead head was already parked in NoneState when it was taken, perhaps this very frame, when
+    /// a second state change would throw: only the living are stopped.
+    /// </summary>
     public void StopAllFlockEntity()
     {
-        PlayerHeadSheepActorEntity.StopHeadSheepActorEntity();
+        if (!PlayerHeadSheepActorEntity.IsDie)
+            PlayerHeadSheepActorEntity.StopHeadSheepActorEntity();
         for (int i = 0; i < OtherHeadSheepActorEntities.Count; ++i)
         {
-            OtherHeadSheepActorEntities[i].StopHeadSheepActorEntity();
+            if (!OtherHeadSheepActorEntities[i].IsDie)
+                OtherHeadSheepActorEntities[i].StopHeadSheepActorEntity();
         }
     }
 

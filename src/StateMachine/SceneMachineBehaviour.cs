@@ -1,13 +1,11 @@
-using UnityEngine;
 using UnityEngine.SceneManagement;
 
 namespace StateMachine
 {
     /// <summary>
-    /// A MachineBehaviour whose states are scenes. It keeps its GameObject across scene loads, and
-    /// enters a SceneState only once that state's scene is the active one: the load is asked for
-    /// when the state becomes current, and Enter runs on the first Update after the scene is in,
-    /// so the state finds the scene's objects.
+    /// A MachineBehaviour whose states are scenes. It enters a SceneState only once that state's
+    /// scene is the active one: the load is asked for when the state becomes current, and Enter
+    /// runs on the first Update after the scene is in, so the state finds the scene's objects.
     /// </summary>
     public abstract class SceneMachineBehaviour : MachineBehaviour
     {
@@ -15,12 +13,6 @@ namespace StateMachine
         /// The scene asked for and not yet active
         /// </summary>
         private string _loadingSceneName;
-
-        public override void Initialize()
-        {
-            DontDestroyOnLoad(gameObject);
-            base.Initialize();
-        }
 
         protected override bool CanEnter(IState state)
         {

@@ -8,7 +8,6 @@ namespace UnityEngine.AI
     {
         private Vector3 m_Destination;
         private bool m_HasPath;
-        private bool m_IsStopped;
         private Vector3 m_Velocity;
 
         public float speed { get; set; } = 3.5f;
@@ -66,9 +65,9 @@ namespace UnityEngine.AI
 
         private void Step(float dt)
         {
-            if (!m_HasPath || m_IsStopped || dt <= 0f)
+            if (!m_HasPath || dt <= 0f)
             {
-                if (!m_HasPath || m_IsStopped)
+                if (!m_HasPath)
                 {
                     m_Velocity = Vector3.zero;
                 }
