@@ -64,6 +64,7 @@ public class DestorySelfState : EntityState
                 Singleton<RuntimeData>.Instance.RecordFlockDeath(headSheepActorEntity.SheepName);
                 // A dead head is parked in NoneState instead of being destroyed.
                 _sheepActorEntity.InternalEntityMachine.ChangeState<NoneState>();
+                effect = SkinPeopleCreateSystem.EffectGoPool.Acquire(_sheepActorEntity.GetTrInfo().Pos, Quaternion.identity);
                 if (headSheepActorEntity == Singleton<RuntimeData>.Instance.PlayerHeadSheepActorEntity)
                 {
                     // Losing the player's head ends the mode, while another head is moved to
@@ -74,7 +75,6 @@ public class DestorySelfState : EntityState
                 {
                     _sheepActorEntity.transform.position = new Vector3(1000, 1000, 1000);
                 }
-                effect = SkinPeopleCreateSystem.EffectGoPool.Acquire(_sheepActorEntity.GetTrInfo().Pos, Quaternion.identity);
                 flockSheepActorEntity.bornTrInfo = flockSheepActorEntity.GetTrInfo();
                 break;
             default:

@@ -111,10 +111,11 @@ public class HerdTests
         Feed(player, 2);
         Feed(small, 1);
 
-        bare.transform.position = player.transform.position;
+        Vector3 taken = bare.transform.position = player.transform.position;
         EngineHost.RunSeconds(0.5f);
         Assert.True(bare.IsDie);
         Assert.Equal(new Vector3(1000f, 1000f, 1000f), bare.transform.position);
+        Assert.Contains(Object.FindObjectsOfType<Transform>(), t => t.name == "tonghua(Clone)" && t.position == taken);
         Assert.Equal(3, player.FlockNum);
         Assert.Equal(1, data.LocalPlayerKillCount);
         Assert.Contains("Canvas(Clone)/Normal/PlayingPanel(Clone)/imgKillBg/txtKillNum: 1", Program.ShownTexts());
