@@ -47,7 +47,7 @@ public class AiMoveState : EntityState
         _sphereCollider.enabled = true;
         _animator.SetTrigger("OnMove");
         _assimilationAct.Initialize(_aiHeadSheepActorEntity);
-        pointNum = aiHeadSheepPoints.childCount-1;
+        pointNum = aiHeadSheepPoints.childCount;
         targetPoint = aiHeadSheepPoints.GetChild(UnityEngine.Random.Range(0, pointNum));
         _navMeshAgent.SetDestination(targetPoint.position);
     }

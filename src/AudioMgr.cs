@@ -135,6 +135,7 @@ public class AudioMgr : IInitializeable
             eventList[i].release();
             eventList[i].stop(FMOD.Studio.STOP_MODE.ALLOWFADEOUT);
         }
+        eventList.Clear();
     }
     /// <summary>
     /// 设置全局音量

@@ -162,9 +162,11 @@ public class Context<TEntity, TObjectData, TContext> : MonoBehaviour, IContext<T
     {
         if(_entities.Count > 0)
         {
-            for(int i=0;i<_entities.Count;++i)
+            // A snapshot, so an entity destroyed during the loop does not shift the next one out.
+            TEntity[] entities = GetEntities();
+            for(int i=0;i<entities.Length;++i)
             {
-                _entities[i].OnUpdate();
+                entities[i].OnUpdate();
             }
         }
         if(_waitToReleaseEntity.Count > 0)
@@ -184,9 +186,10 @@ public class Context<TEntity, TObjectData, TContext> : MonoBehaviour, IContext<T
     {
         if(_entities.Count > 0)
         {
-            for(int i=0;i<_entities.Count;++i)
+            TEntity[] entities = GetEntities();
+            for(int i=0;i<entities.Length;++i)
             {
-                _entities[i].OnFixedUpdate();
+                entities[i].OnFixedUpdate();
             }
         }
     }
@@ -195,9 +198,10 @@ public class Context<TEntity, TObjectData, TContext> : MonoBehaviour, IContext<T
     {
         if(_entities.Count > 0)
         {
-            for(int i=0;i<_entities.Count;++i)
+            TEntity[] entities = GetEntities();
+            for(int i=0;i<entities.Length;++i)
             {
-                _entities[i].OnLateUpdate();
+                entities[i].OnLateUpdate();
             }
         }
     }

@@ -25,7 +25,7 @@ public class DisEnableRender : MonoBehaviour
     }
 
     /// <summary>
-    /// In view means in front of the camera and inside viewport x -0.7..1.7 and y -4.8..1. The
+    /// In view means in front of the camera and inside viewport x minx..maxx and y miny..maxy. The
     /// margins past 0..1 switch the model on before it reaches the screen edge.
     /// </summary>
     public bool IsInView(Vector3 worldPos)
@@ -37,7 +37,7 @@ public class DisEnableRender : MonoBehaviour
         float   dot = Vector3.Dot(camTransform.forward, dir);
         
         // Visibility, parameter 2, if the value of y or x is too large, the model will be flashed before appearing on the screen
-        if (dot > 0 && pointPos.x >= -0.7 && pointPos.x <= 1.7 && pointPos.y >= -4.8 && pointPos.y <= 1f)
+        if (dot > 0 && pointPos.x >= minx && pointPos.x <= maxx && pointPos.y >= miny && pointPos.y <= maxy)
         {
             return true;
         }

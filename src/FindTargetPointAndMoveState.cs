@@ -37,9 +37,6 @@ public class FindTargetPointAndMoveState : EntityState
         _moveSpeed = _sheepActorEntity.ObjectData.Speed;
         _navMeshAgent.speed = _sheepActorEntity.ObjectData.Speed;
         _animator = _sheepActorEntity.GetComponentInChildren<Animator>(); 
-        // The loop timer starts in Initialize but is cleared in Exit, so it runs only until the
-        // first Exit and a later Enter does not start it again.
-        MonoSingleton<TimersManager>.Instance.SetLoopableTimer(this, times, ChangeMoveRotate);
     }
 
     public override void Enter()
@@ -52,6 +49,8 @@ public class FindTargetPointAndMoveState : EntityState
         // upper bound.
         _sheepActorEntity.transform.rotation = Quaternion.Euler(0f, Random.Range(0, 360), 0f);
         _animator.SetTrigger("OnMove");
+        // The loop timer starts on each Enter, since Exit clears it.
+        MonoSingleton<TimersManager>.Instance.SetLoopableTimer(this, times, ChangeMoveRotate);
     }
 
     public override void OnUpdate()

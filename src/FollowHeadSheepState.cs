@@ -78,6 +78,7 @@ public class FollowHeadSheepState : EntityState
         _sphereCollider.enabled = true;
         _assimilationAct.Initialize(_sheepActorEntity);
         _animation.Play("run");
+        isLookAt = true;
 
         // Angle between the head's forward and the line from head to this sheep: near 180 means
         // the sheep is behind the head, small values mean it is alongside or in front.

@@ -391,7 +391,7 @@ public class QParam
     //get List<QParam>
     public List<QParam> getArrayQParam(string key)
     {
-        List<string> strList = getArrayOriginal(key);
+        List<string> strList = getArray(key);
         List<QParam> qParamList = new List<QParam>();
         if (strList.Count > 0)
         {
@@ -416,11 +416,12 @@ public class QParam
 
         if (null != value && value.Count > 0)
         {
-            // Nested strings are not escaped, so commas inside them will split items when read
-            // back.
+            // Nested strings are escaped as setArray's items are, so getArrayQParam splits only
+            // between them.
             foreach (QParam q in value)
             {
                 string s = q.toString();
+                toStringCheck(ref s);
                 if (s.Length > 0)
                 {
                     str += s;

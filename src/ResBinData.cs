@@ -109,15 +109,15 @@ public class ResBinData
         // The header has to be read from the first byte.
         bsVerify.Position = 0;
         var newDataReader = new tabtoy.DataReader(bsVerify);
-        // When the header check fails, the message goes to System.Console and null is returned to
-        // the Deserialize caller.
+        // When the header check fails, the error is logged and null is returned to the Deserialize
+        // caller.
         if (newDataReader.ReadHeader() == true)
         {
             return newDataReader;
         }
         else
         {
-            System.Console.WriteLine("combine file crack!");
+            Debug.LogError("combine file crack!");
         }
 
         return null;

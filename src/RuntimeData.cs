@@ -54,9 +54,9 @@ public class RuntimeData : Singleton<RuntimeData>
             _rawRankInfoList[i].IsDead = OtherHeadSheepActorEntities[i].IsDie;
         }
 
-        // Index 7 assumes exactly seven opponents, so the player's row sits at slot 7.
-        _rawRankInfoList[7].FlockNum = PlayerRankInfo.FlockNum;
-        _rawRankInfoList[7].IsDead = PlayerRankInfo.IsDead;
+        // The player's row sits last, after one row per opponent.
+        _rawRankInfoList[OtherHeadSheepActorEntities.Count].FlockNum = PlayerRankInfo.FlockNum;
+        _rawRankInfoList[OtherHeadSheepActorEntities.Count].IsDead = PlayerRankInfo.IsDead;
 
         SortedRankInfoList = new List<InGameRankInfo>(_rawRankInfoList);
         for (int i = 0; i < SortedRankInfoList.Count; ++i)

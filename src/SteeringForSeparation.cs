@@ -38,13 +38,13 @@ public class SteeringForSeparation : MonoBehaviour, ISteering, IInitializeAct
                 float length = toAgent.magnitude;
                 // normalized/length gives 1/distance magnitude, e.g. a neighbour 2 units away adds
                 // 0.5.
-                steeringForce += (toAgent.normalized / length);
+                Vector3 force = toAgent.normalized / length;
                 if (length < ComfortDistance)
                 {
-                    // Scales the whole running sum, including earlier neighbours, so each close
-                    // neighbour multiplies everything accumulated so far.
-                    steeringForce *= MultiplierInsideComfortDistance;
+                    // Scales this neighbour's push only.
+                    force *= MultiplierInsideComfortDistance;
                 }
+                steeringForce += force;
             }
 
         }

@@ -33,14 +33,19 @@ public class SteeringSheepMoveControl : Steering, IExecuteAct
     {
         Vector3 wantToGo = Vector3.zero;
 
-        // Uses the last pointer position stored by OnClickToRotate; before any press that is the
-        // zero screen point.
-        desiredVelocity = (Camera.main.ScreenToWorldPoint(_mouseDownPos) - transform.position).normalized * _maxSpeed;
+        // Uses the last pointer position stored by OnClickToRotate; before any press there is none
+        // and the sheep is not steered.
+        if (_mouseDownPos == Vector3.zero)
+        {
+            return Vector3.zero;
+        }
+        wantToGo = Camera.main.ScreenToWorldPoint(_mouseDownPos) - transform.position;
 
         if (IsPlanar)
         {
             wantToGo.y = 0;
         }
+        desiredVelocity = wantToGo.normalized * _maxSpeed;
         return desiredVelocity - _vehicle.Velocity;
     }
 

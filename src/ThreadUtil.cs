@@ -81,16 +81,18 @@ public class ThreadUtil
             // up on a later tick.
             if (dispatchActions != null && dispatchActions.Count > 0)
             {
+                Action[] actions;
                 lock (dispatchActions)
                 {
-                    // Actions run while the lock is held, so an action that queues another one
-                    // re-enters the same lock on this thread and changes the list mid-loop.
-                    foreach (Action action in dispatchActions)
-                    {
-                        action();
-                    }
+                    // The list is emptied under the lock and the actions run after it is let go,
+                    // so one that queues another leaves it for the next tick.
+                    actions = dispatchActions.ToArray();
                     dispatchActions.Clear();
                     Monitor.PulseAll(dispatchActions);
+                }
+                foreach (Action action in actions)
+                {
+                    action();
                 }
             }
         }

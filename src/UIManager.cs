@@ -179,13 +179,13 @@ public class UIManager : MonoBehaviour
             switch (baseUiForm.CurrentType.UiFormType)
             {
                 case UIFormType.Normal:
-                    goCloneUiPrefab.transform.SetParent(_traNormal);
+                    goCloneUiPrefab.transform.SetParent(_traNormal, false);
                     break;
                 case UIFormType.Fixed:
-                    goCloneUiPrefab.transform.SetParent(_traFixed);
+                    goCloneUiPrefab.transform.SetParent(_traFixed, false);
                     break;
                 case UIFormType.PopUP:
-                    goCloneUiPrefab.transform.SetParent(_traPopUI);
+                    goCloneUiPrefab.transform.SetParent(_traPopUI, false);
                     break;
                 default:
                     break;

@@ -63,7 +63,12 @@ public class XrayCamera : MonoBehaviour
         else
 
         {
-            renderer.material = storedMaterials.Dequeue();            
+            // A renderer destroyed since last frame still gives up its stored material.
+            Material material = storedMaterials.Dequeue();
+            if (renderer)
+            {
+                renderer.material = material;
+            }
         }
     }
 }

@@ -82,7 +82,7 @@ namespace StateMachine
         /// <summary>
         /// Called when machine is starting
         /// </summary>
-        public virtual void Enter() { }
+        public virtual void Enter() { IsActive = true; }
 
         /// <summary>
         /// Called every frame that machine is active
@@ -109,12 +109,11 @@ namespace StateMachine
             }
             try
             {
-                // Any NullReferenceException is caught here, including one thrown inside the
-                // state's own Update, and it is rethrown as a plain Exception with the message
-                // text kept.
+                // Only a missing current state is rethrown as a plain Exception with the message
+                // text kept; one thrown inside the state's own Update goes on as it is.
                 currentState.Update();
             }
-            catch(NullReferenceException e)
+            catch(NullReferenceException e) when (currentState == null)
             {
                 // A null initialState separates a never-set start from a change to a missing
                 // state.
@@ -145,7 +144,7 @@ namespace StateMachine
             {
                 currentState.FixedUpdate();
             }
-            catch (NullReferenceException e)
+            catch (NullReferenceException e) when (currentState == null)
             {
                 if(initialState == null)
                 {
@@ -172,7 +171,7 @@ namespace StateMachine
             {
                 currentState.LateUpdate();
             }
-            catch (NullReferenceException e)
+            catch (NullReferenceException e) when (currentState == null)
             {
                 if (initialState == null)
                 {
@@ -191,12 +190,12 @@ namespace StateMachine
         /// <summary>
         /// Called when machine is completing
         /// </summary>
-        public virtual void Exit() { }
+        public virtual void Exit() { IsActive = false; }
 
         /// <summary>
-        /// Gets the current machine that a state or machine exists in
+        /// Gets the current machine that a state or machine exists in: Machine, which AddState sets
         /// </summary>
-        public IMachine machine { get; set; }
+        public IMachine machine { get { return Machine; } set { Machine = value; } }
 
         /// <summary>
         /// Sets the initial state of the machine
@@ -284,9 +283,8 @@ namespace StateMachine
         {
             if (!ContainsState(T))
             {
-                // The type must be castable to State and have a parameterless constructor, or this
-                // throws.
-                var temp = (State)Activator.CreateInstance(T);
+                // The type must be an IState with a parameterless constructor, or this throws.
+                var temp = (IState)Activator.CreateInstance(T);
                 temp.Machine = this;
                 States.Add(T, temp);
             }

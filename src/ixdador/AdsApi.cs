@@ -7,22 +7,28 @@ namespace ixdador {
 		private static int s_openAdCallbackKey = 0;
 		private static Dictionary <int, OpenAdResultCallback> s_openAdResultCallbacks = new Dictionary<int, OpenAdResultCallback>();
 		private static Dictionary <int, OnAdCloseCallback> s_onAdCloseCallbacks = new Dictionary<int, OnAdCloseCallback>();
+		// Held in static fields, since native code keeps the pointers after the call returns.
+		private static AdsApi_native.COpenAdResultCallback s_cOpenAdResultCallback = s_COpenAdResultCallback;
+		private static AdsApi_native.COnAdCloseCallback s_cOnAdCloseCallback = s_COnAdCloseCallback;
 
 		/// <summary>
 		/// Native code calls back through this static method; the attribute lets AOT builds marshal
-		/// it as a function pointer. The call may arrive off the main thread.
+		/// it as a function pointer. The call may arrive off the main thread, so the tables are
+		/// read and changed under their lock, and the callback is queued after it is let go.
 		/// </summary>
 		[MonoPInvokeCallback(typeof(AdsApi_native.COpenAdResultCallback))]
 		static void s_COpenAdResultCallback (bool isSuccess, int key){
 			OpenAdResultCallback callback;
-			if (s_openAdResultCallbacks.TryGetValue(key, out callback) && callback != null){
-				// The delegate captures callback and isSuccess, so removing the entry right after
-				// queuing does not cancel the queued call. The removal also makes each key fire at
-				// most once.
+			lock (s_openAdResultCallbacks){
+				// The removal makes each key fire at most once.
+				if (s_openAdResultCallbacks.TryGetValue(key, out callback)){
+					s_openAdResultCallbacks.Remove(key);
+				}
+			}
+			if (callback != null){
 				ThreadUtil.runOnAppMainThread((System.Action)delegate(){
 					callback (isSuccess);
 				});
-				s_openAdResultCallbacks.Remove(key);
 			}
 		}
 
@@ -33,7 +39,10 @@ namespace ixdador {
 		[MonoPInvokeCallback(typeof(AdsApi_native.CAdReadyChangedCallback))]
 		static void s_CAdReadyChangedCallback (string adPositionName, bool isReady){
 			AdReadyChangedCallback callback;
-			if (s_adReadyChangedCallbacks.TryGetValue(adPositionName, out callback) && callback != null){
+			lock (s_adReadyChangedCallbacks){
+				s_adReadyChangedCallbacks.TryGetValue(adPositionName, out callback);
+			}
+			if (callback != null){
 				ThreadUtil.runOnAppMainThread((System.Action)delegate(){
 					callback (isReady);
 				});
@@ -43,17 +52,23 @@ namespace ixdador {
 		[MonoPInvokeCallback(typeof(AdsApi_native.COnAdCloseCallback))]
 		static void s_COnAdCloseCallback (bool isReward, int key){
 			OnAdCloseCallback callback;
-			if (s_onAdCloseCallbacks.TryGetValue(key, out callback) && callback != null){
+			lock (s_onAdCloseCallbacks){
+				if (s_onAdCloseCallbacks.TryGetValue(key, out callback)){
+					s_onAdCloseCallbacks.Remove(key);
+				}
+			}
+			if (callback != null){
 				ThreadUtil.runOnAppMainThread((System.Action)delegate(){
 					callback (isReward);
 				});
-				s_onAdCloseCallbacks.Remove(key);
 			}
 		}
 
 		
 		public static void addAdReadyChangedCallback (string adPositionName, AdReadyChangedCallback callback){
-			s_adReadyChangedCallbacks[adPositionName] = callback;
+			lock (s_adReadyChangedCallbacks){
+				s_adReadyChangedCallbacks[adPositionName] = callback;
+			}
 			AdsApi_native.ixdador_AdsApi_addAdReadyChangedCallback(adPositionName, s_cAdReadyChangedCallback);
 		}
 		
@@ -92,12 +107,16 @@ namespace ixdador {
 			// reports the result and the close of the same request under one number.
 			int key = ++s_openAdCallbackKey;
 			if (openAdResultCallback != null){
-				s_openAdResultCallbacks.Add(key, openAdResultCallback);
+				lock (s_openAdResultCallbacks){
+					s_openAdResultCallbacks.Add(key, openAdResultCallback);
+				}
 			}
 			if (onAdCloseCallback != null){
-				s_onAdCloseCallbacks.Add(key, onAdCloseCallback);
+				lock (s_onAdCloseCallbacks){
+					s_onAdCloseCallbacks.Add(key, onAdCloseCallback);
+				}
 			}
-			AdsApi_native.ixdador_AdsApi_openAd_with_key(adPositionName, s_COpenAdResultCallback, s_COnAdCloseCallback, key);
+			AdsApi_native.ixdador_AdsApi_openAd_with_key(adPositionName, s_cOpenAdResultCallback, s_cOnAdCloseCallback, key);
 		}
 
 		public static void closeAd (string adPositionName){
