@@ -110,6 +110,12 @@ public class MainFormTests
         UIManager.Instance.ShowUIForms(UIFormID.MainMenuViewPage);
         Assert.True(main.activeSelf);
         Assert.Equal(Vector3.zero, main.transform.localPosition);
+
+        // A form loaded under a scaled canvas keeps its own size and place there.
+        Program.Find("Canvas(Clone)").transform.localScale = new Vector3(0.5f, 0.5f, 1f);
+        Program.Run("click btnSkin");
+        Transform skin = Program.Find("SkinPanel(Clone)").transform;
+        Assert.Equal((Vector3.one, Vector3.zero), (skin.localScale, skin.localPosition));
     }
 
     [Fact]

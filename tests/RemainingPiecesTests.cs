@@ -81,7 +81,8 @@ public class PiecesSteeringTests
     {
         var sheep = Entity<People1001Entity>("Sheep", Vector3.zero);
         Entity<People1001Entity>("Neighbour", new Vector3(2f, 0f, 0f), 90f);
-        Entity<People1001Entity>("OtherLayer", new Vector3(0f, 0f, 2f)).gameObject.layer = 0;
+        var other = Entity<People1001Entity>("OtherLayer", new Vector3(0f, 0f, 2f));
+        other.gameObject.layer = 0;
         var radar = sheep.gameObject.AddComponent<Radar>();
         var separation = sheep.gameObject.AddComponent<SteeringForSeparation>();
         var alignment = sheep.gameObject.AddComponent<SteeringForAlignment>();
@@ -92,6 +93,31 @@ public class PiecesSteeringTests
         Close(new Vector3(-2.5f, 0f, 0f), separation.Force());
         // The neighbour faces +x, the sheep +z.
         Close(new Vector3(1f, 0f, -1f), alignment.Force());
+
+        // A second close neighbour adds its own push, and the first is not scaled again.
+        other.gameObject.layer = 14;
+        RunSeconds(0.5f);
+        Close(new Vector3(-2.5f, 0f, -2.5f), separation.Force());
+    }
+
+    class PointerSheep : AiSheepActorEntity { }
+
+    [Fact]
+    public void MoveControlSteersFlatTowardTheHeldPointerOnlyOnceItIsPressed()
+    {
+        MainCamera(new Vector3(0f, 20f, -10f), new Vector3(60f, 0f, 0f));
+        var sheep = Entity<PointerSheep>("Sheep", Vector3.zero);
+        var control = sheep.gameObject.AddComponent<SteeringSheepMoveControl>();
+        Join(sheep, control);
+        RunFrames(1);
+        Assert.Equal(Vector3.zero, control.Force());
+
+        MousePosition = new Vector3(900f, 1400f, 0f);
+        SetMouseButton(0, true);
+        RunFrames(1);
+        Vector3 force = control.Force();
+        Assert.Equal(0f, force.y);
+        Assert.Equal(sheep.MaxSpeed, force.magnitude, 3);
     }
 
     [Fact]
@@ -356,6 +382,29 @@ public class PiecesUiAndEventsTests
         SetMouseButton(0, true);
         RunSeconds(1f);
         Assert.True(head.transform.position.x > 1f && Math.Abs(head.transform.position.z) < 0.01f);
+    }
+
+    class Steps : MachineState
+    {
+        public override void AddStates() { AddState<Step>(); SetInitialState<Step>(); }
+    }
+
+    class Step : State
+    {
+        public int Updates;
+        public override void Update() { Updates++; }
+    }
+
+    [Fact]
+    public void AMachineAddedAsAStateRunsItsOwnStates()
+    {
+        var machine = new EntityMachine(null);
+        machine.AddState<Steps>();
+        machine.SetInitialState<Steps>();
+        machine.Initialize();
+        machine.Update();
+        machine.Update();
+        Assert.Equal(2, machine.GetState<Steps>().GetState<Step>().Updates);
     }
 
     [Fact]

@@ -187,6 +187,12 @@ public class RoundTests
         Assert.Equal(new[] { "Head1", "Head6", "Head0", "Player", "Head3", "Head5", "Head4", "Head2" },
             data.SortedRankInfoList.Select(r => r.PlayerName));
         Assert.Equal(4, data.PlayerRankInfo.RankNum);
+
+        // Fewer opponents: the player's row is still the last one added.
+        data.OtherHeadSheepActorEntities = heads.Take(3).ToList();
+        data.StartSortingRankInfoList();
+        data.EndSortingRankInfoList();
+        Assert.Equal(new[] { "Head1", "Head0", "Player", "Head2" }, data.SortedRankInfoList.Select(r => r.PlayerName));
     }
 
     [Fact]

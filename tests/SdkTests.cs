@@ -28,12 +28,19 @@ public class SdkTests
         GameRun.Start();
         var answers = new List<string>();
         AdsApi.addAdReadyChangedCallback("sdk_test_video", ready => answers.Add("ready " + ready));
-        AdsApi.openAd("sdk_test_video", opened => answers.Add("opened " + opened), reward => answers.Add("closed, reward " + reward));
+        // On the close the player asks again, from inside the queued callback.
+        AdsApi.openAd("sdk_test_video", opened => answers.Add("opened " + opened), reward =>
+        {
+            answers.Add("closed, reward " + reward);
+            AdsApi.openAd("sdk_test_video", again => answers.Add("again " + again));
+        });
         Assert.Empty(answers);
 
         EngineHost.Frame();
         AdsApi.removeAdReadyChangedCallback("sdk_test_video");
         Assert.Equal(new[] { "ready False", "opened False", "closed, reward False" }, answers);
+        EngineHost.RunFrames(3);
+        Assert.Equal(new[] { "ready False", "opened False", "closed, reward False", "again False" }, answers);
     }
 
     [Fact]

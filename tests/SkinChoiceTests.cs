@@ -39,6 +39,27 @@ public class SkinChoiceTests
     }
 
     [Fact]
+    public void AHeadThatWasAnOpponentStartsTheNextRoundAtTheBirthPoint()
+    {
+        GameRun.Start();
+        var birth = GameObject.FindGameObjectWithTag("BirthPoint").transform.position;
+        Program.Run("click btnPlay");
+        EngineHost.RunSeconds(1f);
+        var opponent = RuntimeData.Instance.OtherHeadSheepActorEntities[0];
+        Program.Run("click btnPause");
+        Program.Run("click btnBackMenu");
+
+        Program.Run("click btnSkin");
+        Program.Run("click Contant/Skin" + opponent.ObjectData.ID);
+        Program.Run("click btnClose");
+        Program.Run("click btnPlay");
+        EngineHost.RunFrames(2);
+        Assert.Same(opponent, RuntimeData.Instance.PlayerHeadSheepActorEntity);
+        Assert.DoesNotContain(opponent, RuntimeData.Instance.OtherHeadSheepActorEntities);
+        Assert.True(Vector3.Distance(birth, opponent.transform.position) < 1f);
+    }
+
+    [Fact]
     public void TheCameraFollowsTheHeadAndSeesThroughWhatIsBetween()
     {
         GameRun.Start();

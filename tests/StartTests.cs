@@ -42,5 +42,14 @@ public class StartTests
 
         EngineHost.RunSeconds(1f);
         Assert.All(sheep.Select((s, i) => Mathf.Abs(Mathf.DeltaAngle(headings[i], s.transform.eulerAngles.y))), d => Assert.True(d > 0.5f));
+
+        // Released to the pool and taken again, a sheep wanders again and still turns.
+        sheep[0].OnActorRelease();
+        EngineHost.Frame();
+        sheep[0].OnActorAcquire();
+        EngineHost.Frame();
+        float heading = sheep[0].transform.eulerAngles.y;
+        EngineHost.RunSeconds(5.5f);
+        Assert.True(Mathf.Abs(Mathf.DeltaAngle(heading, sheep[0].transform.eulerAngles.y)) > 0.5f);
     }
 }
