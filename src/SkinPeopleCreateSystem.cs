@@ -216,7 +216,7 @@ public class SkinPeopleCreateSystem : LogicSystemEntity
         for(var i = 0; i < Singleton<RuntimeData>.Instance.OtherHeadSheepActorEntities.Count; i++) 
         {
         // Old opponents are parked and their rotation reset before the list is emptied; they keep
-        // their IsUse flag. One chosen since as the player's head stays at the birth point.
+        // their IsUse flag. One the player has since chosen as their head stays at the birth point.
         if (Singleton<RuntimeData>.Instance.OtherHeadSheepActorEntities[i] == CurSelectPlayer) continue;
         Singleton<RuntimeData>.Instance.OtherHeadSheepActorEntities[i].transform.position = new Vector3(1000f, 1000f, 1000f);
         Singleton<RuntimeData>.Instance.OtherHeadSheepActorEntities[i].transform.rotation = Quaternion.identity;
